@@ -1,0 +1,9 @@
+public class RealTimeMessage
+{
+    public string Sender;
+    public string Message;
+
+    public RealTimeMessage()
+    {
+    }
+}

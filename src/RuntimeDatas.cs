@@ -1,0 +1,6 @@
+/// <summary>
+/// Defined the stage runtime data.
+/// </summary>
+public class RuntimeDatas : Singleton<RuntimeDatas>
+{
+}

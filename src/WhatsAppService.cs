@@ -1,0 +1,20 @@
+using UnityEngine;
+using System;
+
+public class WhatsAppService
+{
+    public WhatsAppService()
+    {
+    }
+
+    public static void PostToWall(string message)
+    {
+        AndroidJavaClass TC = new AndroidJavaClass("jp.tortatra.util.Native");
+        TC.CallStatic("sendMessageToWhatApp", Uri.EscapeDataString(message));
+    }
+    public static bool CheckInstall()
+    {
+        var packageName = "com.whatsapp";
+        return Native.CheckInstallPackage(packageName);
+    }
+}
