@@ -114,7 +114,7 @@ public class ControllerPanel : StartupPanel
     /// <summary>
     /// Adds seed to the digit. Any wrap or clamping is up to Number.SetNumber.
     /// </summary>
-    public void NmuberChange(Number number, int seed)
+    public override void NmuberChange(Number number, int seed)
     {
         if (GameController.Instance.Status != GameStatus.Playing)
         {

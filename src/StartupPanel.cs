@@ -192,7 +192,7 @@ public class StartupPanel : Panel {
     /// <summary>
     /// Digits change only while playing or initializing.
     /// </summary>
-    public void NmuberChange (Number number, int seed) {
+    public virtual void NmuberChange (Number number, int seed) {
         if (GameController.Instance.Status != GameStatus.Playing && GameController.Instance.Status != GameStatus.Initialize)
             return;
 

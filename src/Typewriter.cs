@@ -57,7 +57,7 @@ public class Typewriter : MonoBehaviour
         SpriteText.text = string.Empty;
     }
 
-    public void StartPrint( string text,float startDelay )
+    public void StartPrint( string text,float startDelay = 0 )
     {
         if ( !isRunning )
         {

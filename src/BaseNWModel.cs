@@ -1,0 +1,4 @@
+public class BaseNWModel
+{
+    public NWResultCodes ResultCode;
+}

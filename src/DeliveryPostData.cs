@@ -1,0 +1,7 @@
+public class DeliveryPostData : PostData
+{
+    public DeliveryPostData()
+    {
+        this.Service = Services.Delivery;
+    }
+}

@@ -1,0 +1,9 @@
+public enum DialogButtons
+{
+    None,
+    OK,
+    Yes,
+    No,
+    Panel,
+    YesNo
+}

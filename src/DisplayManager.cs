@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DisplayManager : MonoBehaviour
+{
+	public Camera UICamera;
+}

@@ -1,0 +1,6 @@
+public enum GameStatus
+{
+    Initialize,
+    Playing,
+    Clear
+}

@@ -1,0 +1,4 @@
+public interface INotifyPropertyChanged
+{
+	event PropertyChangedEventHandler PropertyChanged;
+}

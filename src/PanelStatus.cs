@@ -1,0 +1,7 @@
+public enum PanelStatus
+{
+    Showing,
+    Showed,
+    Hideing,
+    Hided
+}

@@ -1,0 +1,8 @@
+public class PostData
+{
+    public string Service;
+
+    public PostData()
+    {
+    }
+}

@@ -1,0 +1,20 @@
+public enum Strings
+{
+    LK_BUY_STAR,
+    LK_ENDING_1,
+    LK_ENDING_2,
+    LK_GOOGLEPLAY,
+    LK_NICO_DESC,
+    LK_NICO_TAGS,
+    LK_NICO_TITLE,
+    LK_NICO_USER,
+    LK_SHARE,
+    LK_SHARE_ENDING,
+    LK_START_NEW_GAME,
+    LK_EVENT_INTRO,
+    LK_EVENT_3,
+    LK_WALL_1,
+    LK_WALL_2,
+    LK_WALL_3,
+    LK_WALL_4
+}
