@@ -1,6 +1,7 @@
 // The player's console: builds the scene, then runs frames and reads typed commands.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using UnityEngine;
 
@@ -10,13 +11,17 @@ public static class Program
 
 	public static void Main()
 	{
+		var output = new Output();
+		Console.SetOut(output);
 		Host.Print = true;
 		SceneBuilder.Build();
+		Host.Step();
 		Console.WriteLine("Game started. " + Usage);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
 			var args = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			output.Done();
 			if (args.Length == 0)
 				continue;
 			if (Console.IsInputRedirected)
@@ -50,12 +55,14 @@ public static class Program
 				Console.Write(Show());
 				break;
 			case "quit":
+				output.Done();
 				return;
 			default:
 				Console.WriteLine("Unknown command. " + Usage);
 				break;
 			}
 		}
+		output.Done();
 	}
 
 	static bool Number(string text, out float value)
@@ -81,25 +88,29 @@ public static class Program
 	// The screen in text: active panels, visible texts, the code digits and the game's state.
 	public static string Show()
 	{
-		var panels = new StringBuilder();
-		var texts = new StringBuilder();
+		StringBuilder panels = new StringBuilder(), texts = new StringBuilder(), buttons = new StringBuilder();
 		foreach (var root in SceneBuilder.Roots)
 			if (root != null)
-				Walk(root.transform, panels, texts);
+				Walk(root.transform, panels, texts, buttons);
 		var sb = new StringBuilder();
 		sb.AppendLine("Panels:" + panels);
 		sb.Append(texts);
+		sb.AppendLine("Buttons:" + buttons);
+		var fade = Singleton<GUIGroup>.Instance.FadeSprite;
+		if (fade.gameObject.activeInHierarchy)
+			sb.AppendLine("Fade: " + fade.color);
 		var code = "";
 		foreach (var number in GameController.Instance.Stage.Elevator.Controller.Numbers)
 			code += number.GetNumber();
 		var bgm = GameManager.Sound.BGMPlayer;
 		sb.AppendLine("Code: " + code + "  Status: " + GameController.Instance.Status
 			+ "  Stage: " + StageController.Instance.CurrentStage + "  Coins: " + PlayerDatas.Instance.Coin
-			+ "  BGM: " + (bgm.isPlaying && bgm.clip != null ? bgm.clip.name : "none"));
+			+ "  BGM: " + (bgm.isPlaying && bgm.clip != null ? bgm.clip.name : "none")
+			+ "  View: " + GameController.Instance.Stage._camera.transform.localRotation.eulerAngles);
 		return sb.ToString();
 	}
 
-	static void Walk(Transform t, StringBuilder panels, StringBuilder texts)
+	static void Walk(Transform t, StringBuilder panels, StringBuilder texts, StringBuilder buttons)
 	{
 		if (!t.gameObject.activeInHierarchy)
 			return;
@@ -109,7 +120,59 @@ public static class Program
 		var text = t.GetComponent<tk2dTextMesh>();
 		if (text != null && !string.IsNullOrEmpty(text.text))
 			texts.AppendLine("  " + t.name + ": " + text.text.Replace("\n", "\n    "));
+		var renderer = t.GetComponent<Renderer>();
+		var picture = renderer != null && renderer.material != null ? renderer.material.mainTexture : null;
+		if (picture != null)
+			texts.AppendLine("  " + t.name + ": [picture " + picture.name + " " + picture.width + "x" + picture.height + "]");
+		if (t.GetComponent<Button>() != null)
+			buttons.Append(" " + t.name);
 		foreach (Transform child in t)
-			Walk(child, panels, texts);
+			Walk(child, panels, texts, buttons);
+	}
+}
+
+// Console output that folds a run of the same sound (e.g. the typewriter's) into one line.
+sealed class Output : TextWriter
+{
+	readonly TextWriter o = Console.Out;
+	string pending;
+	int count;
+
+	public override Encoding Encoding { get { return o.Encoding; } }
+
+	public override void Write(char value)
+	{
+		Done();
+		o.Write(value);
+	}
+
+	public override void Write(string value)
+	{
+		Done();
+		o.Write(value);
+	}
+
+	public override void WriteLine(string value)
+	{
+		if (value != null && value == pending)
+		{
+			count++;
+			return;
+		}
+		Done();
+		if (value != null && value.StartsWith("Sound: "))
+		{
+			pending = value;
+			count = 1;
+		}
+		else
+			o.WriteLine(value);
+	}
+
+	public void Done()
+	{
+		if (pending != null)
+			o.WriteLine(count > 1 ? pending + " (x" + count + ")" : pending);
+		pending = null;
 	}
 }

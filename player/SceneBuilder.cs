@@ -12,6 +12,8 @@ public static class SceneBuilder
 	{
 		Roots.Clear();
 		Host.BeginScene();
+		showAnimation = Animation(Vector3.zero, Vector3.one);
+		hideAnimation = Animation(Vector3.one, Vector3.zero);
 
 		// GameManager: services, sound and display.
 		var gm = Root("GameManager");
@@ -19,6 +21,7 @@ public static class SceneBuilder
 		gm.AddComponent<ServiceManager>();
 		var sound = gm.AddComponent<SoundManager>();
 		sound.BGMPlayer = Go("BGMPlayer", gm.transform).AddComponent<AudioSource>();
+		sound.BGMPlayer.loop = true;
 		sound.SEPlayer = Go("SEPlayer", gm.transform).AddComponent<AudioSource>();
 		sound.LoopSEPlayer = Go("LoopSEPlayer", gm.transform).AddComponent<AudioSource>();
 		var sounds = new List<SoundPackage>();
@@ -26,6 +29,8 @@ public static class SceneBuilder
 			sounds.Add(new SoundPackage { Key = name, Sound = AudioClip.Create(name, 4410, 1, 44100, false) });
 		sound.SoundList = sounds.ToArray();
 		sound.MusicList = new MusicPackage[0];
+		// Not a stage track, so the first PlayBGM of stages 1-10 is not skipped as already playing.
+		sound.LastMusic = Musics.bgm_event;
 		gm.AddComponent<DisplayManager>().UICamera = uiCamera;
 		gm.AddComponent<GameManager>();
 
@@ -248,7 +253,7 @@ public static class SceneBuilder
 	static Typewriter Writer(string name, Transform parent)
 	{
 		var writer = Text(name, parent, "").gameObject.AddComponent<Typewriter>();
-		writer.Delay = 0.05f;
+		writer.Delay = 0.03f;
 		return writer;
 	}
 
@@ -284,9 +289,21 @@ public static class SceneBuilder
 		return button;
 	}
 
+	static PanelAnimation showAnimation, hideAnimation;
+
+	// The panels' shared show and hide: the foreground scales in and out in 0.2 s.
+	static PanelAnimation Animation(Vector3 from, Vector3 to)
+	{
+		var animation = ScriptableObject.CreateInstance<PanelAnimation>();
+		animation.Foreground = new PanelAnimationParameters { EnableScale = true, ScaleFrom = from, ScaleTo = to, ScaleTime = 0.2f };
+		return animation;
+	}
+
 	static T MakePanel<T>(string name, Transform parent) where T : Panel
 	{
 		var panel = Go(name, parent).AddComponent<T>();
+		panel.ShowAnimation = showAnimation;
+		panel.HideAnimation = hideAnimation;
 		panel.Background = Sprite(name + "Background", panel.transform);
 		panel.Foreground = Sprite(name + "Foreground", panel.transform);
 		return panel;
@@ -296,6 +313,8 @@ public static class SceneBuilder
 	static void Dialog(MessageDialog dialog, string prefix)
 	{
 		var name = dialog.name;
+		dialog.ShowAnimation = showAnimation;
+		dialog.HideAnimation = hideAnimation;
 		dialog.Background = Sprite(name + "Background", dialog.transform);
 		dialog.Foreground = Sprite(name + "Foreground", dialog.transform);
 		var f = dialog.Foreground.transform;

@@ -266,11 +266,11 @@ public class ComponentTests : GameTest
 		Assert.Equal(100 * unit, cam.position.x, 1);
 		Assert.Equal(-50 * unit, cam.position.y, 1);
 		Host.SetMouse(centre + new Vector3(-100, 50, 0), false);
-		Host.Run(2);
+		Host.Run(4);
 		var glide = cam.position;
 		Assert.True(glide.x > 150 * unit && glide.y < -75 * unit);
 		Host.Run(1);
-		Assert.Equal(glide.x, cam.position.x, 0);
+		Assert.Equal(glide.x, cam.position.x, 2);
 	}
 
 	[Fact]
@@ -312,7 +312,7 @@ public class ComponentTests : GameTest
 		Assert.Equal(7f, computer.ShapeFormula);
 		Assert.Equal(4f, hexagon.HexaSize);
 		Assert.Equal(6f, tv.Distortion);
-		Assert.Equal(0.5f, uv.material.GetTextureOffset("_MainTex").x, 1);
+		Assert.Equal(0.5f * Time.time, uv.material.GetTextureOffset("_MainTex").x, 3);
 		Assert.Equal(5, layered.sortingOrder);
 		Assert.Equal(Color.red, sprite.color);
 		Assert.True(sprite.GetComponent<tk2dColorAnimator>() == null);

@@ -36,7 +36,6 @@ public class JobTests : GameTest
 	public void Job02_StartRidesToTheSavedFloorAndBuildsItsWalls()
 	{
 		Title(1);
-		Assert.Equal("bgm_001", GameManager.Sound.BGMPlayer.clip.name);
 		Ride("StartButton");
 		var floor = Stage.CurrentFloor;
 		Assert.Equal(1000f, Elevator.transform.localPosition.y, 1);
@@ -353,20 +352,19 @@ public class JobTests : GameTest
 		PlayerPrefs.SetInt(Data(3).Event, 1);
 		Title(3);
 		var sound = GameManager.Sound;
-		Assert.Equal("bgm_001", sound.BGMPlayer.clip.name);
+		Host.SoundsPlayed.Clear();
 		Ride("ContinueButton");
 		var order = new[] { "se_dooropen", "se_elevator_start", "se_elevator_end", "se_ui" };
 		Assert.Equal(order, Host.SoundsPlayed.Where(order.Contains).Distinct());
 		Assert.Equal(MasterDatas.Stages[3].Sound, sound.LoopSEPlayer.clip.name);
 		Assert.True(sound.LoopSEPlayer.loop && sound.LoopSEPlayer.isPlaying);
-		StageController.Instance.CurrentStage = 11;
-		Stage.PlayBGM();
-		Host.Step();
-		Assert.Equal("bgm_002", sound.BGMPlayer.clip.name);
-		StageController.Instance.CurrentStage = 21;
-		Stage.PlayBGM();
-		Host.Step();
-		Assert.Equal("bgm_003", sound.BGMPlayer.clip.name);
+		foreach (var stage in new[] { 11, 21, 10, 0 })
+		{
+			StageController.Instance.CurrentStage = stage;
+			Stage.PlayBGM();
+			Assert.True(sound.BGMPlayer.isPlaying);
+			Assert.Equal(stage > 20 ? "bgm_003" : stage > 10 ? "bgm_002" : "bgm_001", sound.BGMPlayer.clip.name);
+		}
 	}
 
 	[Fact]

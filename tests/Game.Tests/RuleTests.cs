@@ -107,6 +107,8 @@ public class RuleTests : GameTest
 	{
 		Title(1);
 		Stage.CurrentFloor.StageIndex = 1;
+		Elevator.Controller.Show();
+		Host.Step();
 		var hint = Digits[1].Hint.GetComponent<Button>();
 		PlayerDatas.Instance.Coin = 12;
 		Elevator.Controller.Number(hint);
