@@ -191,6 +191,8 @@ public static class SceneBuilder
 		var fade = Sprite("Fade", guiGo.transform);
 		var banner = Go("Advertisment", guiGo.transform);
 		var ending = MakePanel<EndingPanel>("Ending", guiGo.transform);
+		// The review screen switches the foreground off, so a hide that tweens it would never end.
+		ending.HideAnimation = null;
 		var ef = ending.Foreground.transform;
 		ending.Writer = Writer("EndingText", ef);
 		ending.EventWalls = new GameObject[0];

@@ -21,12 +21,7 @@ namespace UnityEngine
 		public static void StartScene()
 		{
 			Engine.building = false;
-			var all = new List<MonoBehaviour>();
-			foreach (var go in Engine.objects.ToArray())
-				if (!go.isPrefab)
-					foreach (var c in go.components)
-						if (c is MonoBehaviour)
-							all.Add((MonoBehaviour)c);
+			var all = SceneBehaviours();
 			all.Sort((a, b) => a.seq.CompareTo(b.seq));
 			foreach (var b in all)
 				Engine.Wake(b);
@@ -59,12 +54,7 @@ namespace UnityEngine
 			Time.deltaTime = Frame * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += Frame;
-			var all = new List<MonoBehaviour>();
-			foreach (var go in Engine.objects.ToArray())
-				if (!go.isPrefab)
-					foreach (var c in go.components)
-						if (c is MonoBehaviour)
-							all.Add((MonoBehaviour)c);
+			var all = SceneBehaviours();
 			foreach (var b in all)
 				if (!b.started && Live(b))
 				{
@@ -83,6 +73,17 @@ namespace UnityEngine
 			Engine.RunCoroutines(true);
 			Input.down = Input.up = false;
 			Engine.KillDoomed();
+		}
+
+		static List<MonoBehaviour> SceneBehaviours()
+		{
+			var all = new List<MonoBehaviour>();
+			foreach (var go in Engine.objects.ToArray())
+				if (!go.isPrefab)
+					foreach (var c in go.components)
+						if (c is MonoBehaviour)
+							all.Add((MonoBehaviour)c);
+			return all;
 		}
 
 		static bool Live(MonoBehaviour b)

@@ -78,7 +78,7 @@ namespace UnityEngine
 	{
 		public static string operatingSystem { get { return "Android OS 9 / API-28"; } }
 		public static string deviceModel { get { return "Stand-in"; } }
-		public static bool supportsImageEffects { get { return false; } }
+		public static bool supportsImageEffects { get { return true; } }
 	}
 
 	public static class Debug

@@ -332,9 +332,7 @@ public class ComponentTests : GameTest
 		SceneBuilder.Build();
 		GameManager.Service.Delivery.RequestDelivery(d => { });
 		Until(() => Called("mailTo("), 2);
-		var mail = Host.PluginCalls.Last(c => c.Contains("mailTo("));
-		Assert.Contains("support@studio.example", mail);
-		Assert.Contains(Localize.Format("MailSubject"), mail);
+		Assert.True(Called("Native.mailTo(support@studio.example, , , " + Localize.Format("MailSubject") + ", "));
 		var ranked = false;
 		GameManager.Service.Ranking.GetRanking(10, r => ranked = true);
 		var created = false;

@@ -13,6 +13,7 @@ using Xunit;
 public abstract class GameTest
 {
 	static GameServer server;
+	static readonly string zone = Environment.GetEnvironmentVariable("TZ");
 
 	protected static GameServer Server { get { return server; } }
 
@@ -20,6 +21,8 @@ public abstract class GameTest
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", null);
 		Environment.SetEnvironmentVariable("UNITY_LANGUAGE", null);
+		Environment.SetEnvironmentVariable("TZ", zone);
+		TimeZoneInfo.ClearCachedData();
 		if (server == null)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -101,6 +104,17 @@ public abstract class GameTest
 	protected static string[] Pages(string key)
 	{
 		return Localize.Format(key).Split(new[] { "#end#" }, StringSplitOptions.None);
+	}
+
+	// Moves the local clock (the TZ zone) so that DateTime.Now is at the given hour.
+	protected static void AtHour(int hour)
+	{
+		var offset = ((hour - DateTime.UtcNow.Hour) % 24 + 24) % 24;
+		if (offset > 12)
+			offset -= 24;
+		Environment.SetEnvironmentVariable("TZ", offset == 0 ? "Etc/GMT" : "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+		TimeZoneInfo.ClearCachedData();
+		Assert.Equal(hour, DateTime.Now.Hour);
 	}
 
 	protected static bool Played(string clip) { return Host.SoundsPlayed.Contains(clip); }

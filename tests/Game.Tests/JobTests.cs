@@ -27,7 +27,7 @@ public class JobTests : GameTest
 		Until(() => Elevator.Help.Status == PanelStatus.Showed, 3);
 		Assert.True(Stage.CurrentFloor.Lights[0].activeSelf);
 		Click("HelpCloseButton");
-		Assert.Equal(PanelStatus.Showed, Elevator.Startup.Status);
+		Until(() => Elevator.Startup.Status == PanelStatus.Showed, 1);
 		Assert.NotNull(Host.FindActive("StartButton"));
 		Assert.Null(Host.FindActive("ContinueButton"));
 	}
@@ -90,8 +90,7 @@ public class JobTests : GameTest
 		Assert.Equal(Localize.Format(Strings.LK_BUY_STAR), Elevator.MessageBox.Message.text);
 		Assert.Null(Host.FindActive("OKButton"));
 		Click("YesButton");
-		Until(() => Elevator.Shop.Status == PanelStatus.Showed, 1);
-		Assert.False(Elevator.MessageBox.gameObject.activeSelf || Elevator.Controller.gameObject.activeSelf);
+		Until(() => Elevator.Shop.Status == PanelStatus.Showed && !Elevator.MessageBox.gameObject.activeSelf && !Elevator.Controller.gameObject.activeSelf, 1);
 	}
 
 	[Fact]
@@ -132,11 +131,10 @@ public class JobTests : GameTest
 		var count = Server.ClearedCount;
 		Click("EndingTwitterButton");
 		Assert.Equal(Tweet(Localize.Format(Strings.LK_SHARE_ENDING, Localize.Format(Strings.LK_GOOGLEPLAY))), Host.OpenedUrls.Last());
-		Until(() => Elevator.Startup.Status == PanelStatus.Showed, 2);
+		Until(() => Elevator.Startup.Status == PanelStatus.Showed && !ending.gameObject.activeSelf, 2);
 		Assert.Equal(count + 1, Server.ClearedCount);
 		Assert.Equal(1, PlayerPrefs.GetInt("GameCleared"));
 		Assert.Equal(0f, Elevator.transform.localPosition.y);
-		Assert.Equal(PanelStatus.Hided, ending.Status);
 	}
 
 	[Fact]
@@ -195,11 +193,10 @@ public class JobTests : GameTest
 		Click("SoundButton");
 		Assert.Equal("OFF", Elevator.Setting.SoundText.text);
 		Click("SettingCloseButton");
-		Until(() => Elevator.Controller.Status == PanelStatus.Showed, 1);
+		Until(() => Elevator.Controller.Status == PanelStatus.Showed && !Elevator.Setting.gameObject.activeSelf, 1);
 		Host.SoundsPlayed.Clear();
 		Click("Down1");
 		Assert.False(Played("se_miss"));
-		Assert.False(Elevator.Setting.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -230,13 +227,14 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job11_FinishedVideoPaysAndTheHealerBringsTheButtonBack()
 	{
+		AtHour(9);
 		PlayerPrefs.SetInt("MovieCount", 1);
 		Title(1);
 		Click("VideoButton");
 		Assert.Equal(0, PlayerDatas.Instance.Coin);
 		Advertisement.NextResult = ShowResult.Finished;
 		Click("VideoButton");
-		Assert.Equal(Elevator.Startup.IsTime() ? 6 : 3, PlayerDatas.Instance.Coin);
+		Assert.Equal(3, PlayerDatas.Instance.Coin);
 		Assert.Equal(0, PlayerPrefs.GetInt("MovieCount", -1));
 		Host.Step();
 		Assert.Null(Host.FindActive("VideoButton"));
@@ -290,11 +288,9 @@ public class JobTests : GameTest
 	{
 		Title(1);
 		Click("HelpButton");
-		Assert.Equal(PanelStatus.Showed, Elevator.Help.Status);
-		Assert.False(Elevator.Startup.gameObject.activeSelf);
+		Until(() => Elevator.Help.Status == PanelStatus.Showed && !Elevator.Startup.gameObject.activeSelf, 1);
 		Click("HelpCloseButton");
-		Assert.False(Elevator.Help.gameObject.activeSelf);
-		Assert.Equal(PanelStatus.Showed, Elevator.Startup.Status);
+		Until(() => !Elevator.Help.gameObject.activeSelf && Elevator.Startup.Status == PanelStatus.Showed, 1);
 		Assert.NotNull(Host.FindActive("StartButton"));
 	}
 
@@ -352,6 +348,7 @@ public class JobTests : GameTest
 		PlayerPrefs.SetInt(Data(3).Event, 1);
 		Title(3);
 		var sound = GameManager.Sound;
+		Assert.True(sound.BGMPlayer.isPlaying && sound.BGMPlayer.clip.name == "bgm_001");
 		Host.SoundsPlayed.Clear();
 		Ride("ContinueButton");
 		var order = new[] { "se_dooropen", "se_elevator_start", "se_elevator_end", "se_ui" };

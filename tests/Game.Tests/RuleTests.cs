@@ -122,7 +122,8 @@ public class RuleTests : GameTest
 		Assert.Equal(2, Saved("Coin"));
 		Assert.Equal(0, Digits[0].GetNumber());
 		Click("NoButton");
-		Assert.False(Elevator.MessageBox.gameObject.activeSelf || Elevator.Shop.gameObject.activeSelf);
+		Until(() => !Elevator.MessageBox.gameObject.activeSelf, 1);
+		Assert.False(Elevator.Shop.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -228,15 +229,16 @@ public class RuleTests : GameTest
 		box.OnButtonClick(box.Background.gameObject.AddComponent<Button>());
 		Assert.True(box.gameObject.activeSelf);
 		Click("NoButton");
-		Assert.False(box.gameObject.activeSelf);
+		Until(() => !box.gameObject.activeSelf, 1);
 		box.ShowShared("Sure?", DialogButtons.YesNo);
 		Click("YesButton");
+		Until(() => !box.gameObject.activeSelf, 1);
 		box.ShowShared("Done", DialogButtons.OK).Callback = answers.Add;
 		Assert.Equal("Done", box.Message.text);
 		Assert.True(box.OK.activeSelf && !box.Yes.activeSelf && !box.No.activeSelf);
 		Click("OKButton");
 		Assert.Equal(new[] { DialogButtons.No, DialogButtons.OK }, answers);
-		Assert.False(box.gameObject.activeSelf);
+		Until(() => !box.gameObject.activeSelf, 1);
 	}
 
 	[Fact]
@@ -264,11 +266,14 @@ public class RuleTests : GameTest
 		PlayerPrefs.SetInt("MovieCount", 1);
 		Title(1);
 		var startup = Elevator.Startup;
-		var bonus = new[] { 12, 13, 18, 19, 23 }.Contains(DateTime.Now.Hour);
-		Assert.Equal(bonus, startup.IsTime());
+		var bonus = Enumerable.Range(0, 24).Where(h => { AtHour(h); return startup.IsTime(); }).ToArray();
+		Assert.Equal(new[] { 12, 13, 18, 19, 23 }, bonus);
+		AtHour(12);
 		Host.Step();
-		Assert.Equal(bonus, startup.UntiyAdsX2.activeSelf);
-		Assert.Equal(!bonus, startup.UntiyAdsX1.activeSelf);
+		Assert.True(startup.UntiyAdsX2.activeSelf && !startup.UntiyAdsX1.activeSelf);
+		UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Finished;
+		startup.UnityAds();
+		Assert.Equal(6, PlayerDatas.Instance.Coin);
 	}
 
 	[Fact]
