@@ -1,7 +1,5 @@
 using LitJson;
 using System;
-using System.Collections;
-using UnityEngine;
 
 public class AppPanelService
 {
@@ -20,21 +18,11 @@ public class AppPanelService
     /// </summary>
     public void RequestApps( Action<Element> callback )
     {
-        GameManager.Service.StartCoroutine( this.RequestAppsCoroutine( callback ) );
-    }
-
-    private IEnumerator RequestAppsCoroutine( Action<Element> callback )
-    {
-        WWWForm www_form = new WWWForm();
         PostData postData = new PostData();
         postData.Service = Service;
-        www_form.AddField( "data", JsonMapper.ToJson( postData ).Encrypt() );
-        WWW www = new WWW( ServiceManager.Server, www_form );
-        yield return www;
-        if ( www.error == null && callback != null && !www.text.StartsWith( "*" ) )
-        {
-            foreach ( Element element in JsonMapper.ToObject<Element[]>( www.text.Decrypt() ) )
+        NetworkServer.Post( ServiceManager.Server, postData, text => {
+            foreach ( Element element in JsonMapper.ToObject<Element[]>( text ) )
                 callback( element );
-        }
+        } );
     }
 }

@@ -10,18 +10,26 @@ public static class NetworkServer
     /// </summary>
     public static void Request<TRequest, TResponse>( string api, TRequest request, Action<TResponse> callback )
     {
-        GameManager.Service.StartCoroutine( RequestCoroutine( api, request, callback ) );
+        Post( ServiceManager.Server + "/" + api, request, text => callback( JsonMapper.ToObject<TResponse>( text ) ) );
     }
 
-    private static IEnumerator RequestCoroutine<TRequest, TResponse>( string api, TRequest request, Action<TResponse> callback )
+    /// <summary>
+    /// Posts data as the game's services do; an answer starting with "*" calls nothing back.
+    /// </summary>
+    public static Coroutine Post( string url, object data, Action<string> onAnswer )
+    {
+        return GameManager.Service.StartCoroutine( PostCoroutine( url, data, onAnswer ) );
+    }
+
+    private static IEnumerator PostCoroutine( string url, object data, Action<string> onAnswer )
     {
         WWWForm www_form = new WWWForm();
-        www_form.AddField( "data", JsonMapper.ToJson( request ).Encrypt() );
-        WWW www = new WWW( ServiceManager.Server + "/" + api, www_form );
+        www_form.AddField( "data", JsonMapper.ToJson( data ).Encrypt() );
+        WWW www = new WWW( url, www_form );
         yield return www;
-        if ( www.error == null && callback != null )
+        if ( www.error == null && onAnswer != null && !www.text.StartsWith( "*" ) )
         {
-            callback( JsonMapper.ToObject<TResponse>( www.text.Decrypt() ) );
+            onAnswer( www.text.Decrypt() );
         }
     }
 }

@@ -13,11 +13,11 @@ public class NumberService : Singleton<NumberService>
         public int CleardCount;
     }
 
-    private WWW last;
+    private bool posting;
 
     public void RequestClearedCount( Action<ClearedCountResponse> callback )
     {
-        GameManager.Service.StartCoroutine( this.PostCoroutine( ClearedCountService, callback ) );
+        GameManager.Service.StartCoroutine( this.PostCoroutine( ClearedCountService, text => callback( JsonMapper.ToObject<ClearedCountResponse>( text ) ) ) );
     }
 
     public void PostCleared()
@@ -25,20 +25,15 @@ public class NumberService : Singleton<NumberService>
         GameManager.Service.StartCoroutine( this.PostCoroutine( ClearedService, null ) );
     }
 
-    private IEnumerator PostCoroutine( string service, Action<ClearedCountResponse> callback )
+    private IEnumerator PostCoroutine( string service, Action<string> onAnswer )
     {
         // Requests go one after another, so a count asked after a post includes it.
-        while ( last != null && !last.isDone )
+        while ( posting )
             yield return null;
-        WWWForm www_form = new WWWForm();
+        posting = true;
         PostData postData = new PostData();
         postData.Service = service;
-        www_form.AddField( "data", JsonMapper.ToJson( postData ).Encrypt() );
-        WWW www = last = new WWW( ServiceManager.Server, www_form );
-        yield return www;
-        if ( www.error == null && callback != null && !www.text.StartsWith( "*" ) )
-        {
-            callback( JsonMapper.ToObject<ClearedCountResponse>( www.text.Decrypt() ) );
-        }
+        yield return NetworkServer.Post( ServiceManager.Server, postData, onAnswer );
+        posting = false;
     }
 }
