@@ -92,6 +92,26 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
+		// Image effects: OnRenderImage(source, destination), found as messages are.
+		internal static void RenderImage(MonoBehaviour b, RenderTexture source, RenderTexture destination)
+		{
+			for (var t = b.GetType(); t != null; t = t.BaseType)
+			{
+				var m = t.GetMethod("OnRenderImage", All, null, new[] { typeof(RenderTexture), typeof(RenderTexture) }, null);
+				if (m == null)
+					continue;
+				try
+				{
+					m.Invoke(b, new object[] { source, destination });
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.LogException(e.InnerException);
+				}
+				return;
+			}
+		}
+
 		// Activation: Awake once when first active, OnEnable/OnDisable as the object or component turns on and off.
 		internal static void Wake(MonoBehaviour b)
 		{

@@ -69,9 +69,17 @@ namespace UnityEngine
 			foreach (var b in all)
 				if (b.started && Live(b))
 					Engine.Call(b, "LateUpdate");
+			foreach (var b in all)
+			{
+				var camera = b.GetComponent<Camera>();
+				if (b.started && Live(b) && camera != null && camera.enabled)
+					Engine.RenderImage(b, new RenderTexture(Screen.width, Screen.height, 0), new RenderTexture(Screen.width, Screen.height, 0));
+			}
 			Engine.RunCoroutines(false);
 			Engine.RunCoroutines(true);
 			Input.down = Input.up = false;
+			Input.buttonsDown.Clear();
+			Input.buttonsUp.Clear();
 			Engine.KillDoomed();
 		}
 
@@ -125,6 +133,12 @@ namespace UnityEngine
 			}
 		}
 
+		public static void SetButton(string buttonName, bool pressed)
+		{
+			if (pressed ? Input.buttons.Add(buttonName) : Input.buttons.Remove(buttonName))
+				(pressed ? Input.buttonsDown : Input.buttonsUp).Add(buttonName);
+		}
+
 		public static void Type(string text)
 		{
 			var k = TouchScreenKeyboard.current;
@@ -159,6 +173,9 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			Input.mouse = Vector3.zero;
 			Input.held = Input.down = Input.up = false;
+			Input.buttons.Clear();
+			Input.buttonsDown.Clear();
+			Input.buttonsUp.Clear();
 			TouchScreenKeyboard.current = null;
 			RenderTexture.active = null;
 			PlayerPrefs.Clear();

@@ -21,6 +21,7 @@ namespace UnityEngine
 	{
 		internal static Vector3 mouse;
 		internal static bool held, down, up;
+		internal static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static int touchCount { get { return 0; } }
@@ -28,9 +29,9 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
+		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
+		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
+		public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
 	}
 
 	public static class Screen
@@ -191,7 +192,8 @@ namespace UnityEngine
 		}
 	}
 
-	// The phone's Java plug-ins: each call is recorded as "Class.method(args)"; nothing ever answers.
+	// The phone's Java plug-ins: each call is recorded as "Class.method(args)"; nothing answers but
+	// checkInstallPackage, true for the packages named in INSTALLED_PACKAGES (comma-separated).
 	public class AndroidJavaClass : IDisposable
 	{
 		readonly string className;
@@ -213,6 +215,11 @@ namespace UnityEngine
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
 			CallStatic(methodName, args);
+			if (methodName == "checkInstallPackage" && typeof(ReturnType) == typeof(bool))
+			{
+				var installed = (Environment.GetEnvironmentVariable("INSTALLED_PACKAGES") ?? "").Split(',', StringSplitOptions.TrimEntries);
+				return (ReturnType)(object)(Array.IndexOf(installed, args[0]) >= 0);
+			}
 			return default(ReturnType);
 		}
 

@@ -124,7 +124,7 @@ namespace UnityEngine
 	{
 		public static Shader Find(string name)
 		{
-			return null;
+			return new Shader { name = name };
 		}
 	}
 

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -271,6 +272,16 @@ public class ComponentTests : GameTest
 		Assert.True(glide.x > 150 * unit && glide.y < -75 * unit);
 		Host.Run(1);
 		Assert.Equal(glide.x, cam.position.x, 2);
+		Host.SetButton("Fire2", true);
+		Host.SetMouse(centre, true);
+		Host.Step();
+		Host.SetMouse(centre + new Vector3(300, 0, 0), true);
+		Host.Step();
+		Assert.Equal(380f, map.Camera.orthographicSize);
+		Host.SetButton("Fire2", false);
+		Host.SetMouse(centre + new Vector3(300, 0, 0), false);
+		Host.Run(3);
+		Assert.InRange(map.Camera.orthographicSize, 399.9f, 400f);
 	}
 
 	[Fact]
@@ -285,7 +296,7 @@ public class ComponentTests : GameTest
 		FloorDoor door = null;
 		Scene(() =>
 		{
-			computer = Add<CameraFilterPack_AAA_SuperComputer>("Computer");
+			computer = Add<Camera>("Computer").gameObject.AddComponent<CameraFilterPack_AAA_SuperComputer>();
 			hexagon = Add<CameraFilterPack_AAA_SuperHexagon>("Hexagon");
 			tv = Quad("TV").gameObject.AddComponent<CameraFilterPack_TV_Old>();
 			tv.Distortion = 3;
@@ -310,6 +321,10 @@ public class ComponentTests : GameTest
 		door.Open();
 		Host.Run(1.05f);
 		Assert.Equal(7f, computer.ShapeFormula);
+		var filter = (Material)typeof(CameraFilterPack_AAA_SuperComputer).GetField("SCMaterial", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(computer);
+		var timeX = filter.GetFloat("_TimeX");
+		Host.Step();
+		Assert.True(filter.GetFloat("_Value") == 7 && filter.GetFloat("_Radius") == 0.77f && filter.GetFloat("_TimeX") > timeX);
 		Assert.Equal(4f, hexagon.HexaSize);
 		Assert.Equal(6f, tv.Distortion);
 		Assert.Equal(0.5f * Time.time, uv.material.GetTextureOffset("_MainTex").x, 3);

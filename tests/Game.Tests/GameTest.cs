@@ -21,6 +21,7 @@ public abstract class GameTest
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS", null);
 		Environment.SetEnvironmentVariable("UNITY_LANGUAGE", null);
+		Environment.SetEnvironmentVariable("INSTALLED_PACKAGES", null);
 		Environment.SetEnvironmentVariable("TZ", zone);
 		TimeZoneInfo.ClearCachedData();
 		if (server == null)

@@ -258,6 +258,9 @@ public class JobTests : GameTest
 		Click("LineButton");
 		Assert.True(Called("checkInstallPackage(jp.naver.line.android)"));
 		Assert.DoesNotContain(Host.OpenedUrls, u => u.StartsWith("line:"));
+		Environment.SetEnvironmentVariable("INSTALLED_PACKAGES", "jp.naver.line.android");
+		Click("LineButton");
+		Assert.Equal("line://msg/text/" + Uri.EscapeDataString(text), Host.OpenedUrls.Last());
 		Click("ShareCloseButton");
 		Until(() => Elevator.Controller.Status == PanelStatus.Showed, 1);
 	}
