@@ -51,6 +51,7 @@ public class GooglePlusServiceForAndroid : GooglePlusService
 	public override void LoadAchievements (Action<List<Achievement>> callback)
 	{
 		GooglePlusReceiver.RegistLoadAchievementsCallback (callback);
+		native.CallStatic ("loadAchievements");
 	}
 
 	public override void ShowLeaderboard(string leaderboardId)

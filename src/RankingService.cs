@@ -29,6 +29,7 @@ public class RankingService
             {
                 if ( !www.text.StartsWith( "*" ) )
                 {
+                    callback( JsonMapper.ToObject<List<RankingData>>( www.text.Decrypt() ) );
                 }
             }
             catch

@@ -11,10 +11,8 @@ public class ResultPanel : Panel {
         GameController.Instance.GameStart ();
     }
 
-    /// <summary>
-    /// Empty handler; the button does nothing.
-    /// </summary>
     public void MoreGame () {
+        Native.ShowEDGESApps ();
     }
 
     public void Ranking () {

@@ -32,11 +32,16 @@ public class UserNWController
         });
     }
 
-    /// <summary>
-    /// Empty body, so onComplete is never invoked.
-    /// </summary>
     public void Login(Action onComplete)
     {
+        var request = new UserNWModel();
+        request.uuid = Native.GetUniqueID();
+
+        NetworkServer.Request<UserNWModel, UserNWModel>(Interfaces.login, request, (result) =>
+        {
+            if (result.ResultCode == NWResultCodes.success)
+                onComplete();
+        });
     }
 }
 

@@ -1,5 +1,5 @@
 // Stand-in of the studio's servers: answers the services the game posts (the form field "data",
-// DES-wrapped as Native.cs wraps it) from apps.json and in-memory counters, and serves a blank PNG
+// DES-wrapped as Native.cs wraps it) from apps.json, in-memory counters, users and ranking scores, and serves a blank PNG
 // for /textures/NAME.png.
 using System;
 using System.Collections.Generic;
@@ -19,6 +19,7 @@ namespace StubServer
         public int ClearedCount = 1200;
         public readonly List<string[]> Purchases = new List<string[]>();
         readonly Dictionary<string, int> users = new Dictionary<string, int>();
+        readonly List<Dictionary<string, object>> scores = new List<Dictionary<string, object>>();
         readonly HttpListener listener = new HttpListener();
         readonly JsonDocument apps;
 
@@ -110,7 +111,7 @@ namespace StubServer
             }
             var json = JsonDocument.Parse(data).RootElement;
             JsonElement e;
-            service = path.EndsWith("user/create") ? "user/create"
+            service = path.EndsWith("user/create") || path.EndsWith("user/login") ? path.Substring(path.LastIndexOf("user/"))
                 : json.TryGetProperty("Service", out e) ? e.GetString() : "";
             lock (this)
             {
@@ -130,10 +131,19 @@ namespace StubServer
                         return "";
                     case "delivery":
                         return "#?address=support@studio.example&cc=&bcc=";
+                    case "ranking":
+                        long id;
+                        long.TryParse(Text(json, "FacebookID"), out id);
+                        scores.Add(new Dictionary<string, object> { { "FacebookID", id }, { "Socre", json.GetProperty("Score").GetInt32() } });
+                        scores.Sort((a, b) => ((int)b["Socre"]).CompareTo((int)a["Socre"]));
+                        return Encrypt(JsonSerializer.Serialize(scores));
                     case "user/create":
+                    case "user/login":
                         var uuid = Text(json, "uuid");
-                        if (!users.ContainsKey(uuid))
+                        if (service == "user/create" && !users.ContainsKey(uuid))
                             users[uuid] = 1000 + users.Count + 1;
+                        if (!users.ContainsKey(uuid))
+                            return "*";
                         var answer = JsonSerializer.Serialize(new Dictionary<string, object> { { "ResultCode", 0 }, { "uid", users[uuid] }, { "uuid", uuid } });
                         return wrapped ? Encrypt(answer) : answer;
                     default:

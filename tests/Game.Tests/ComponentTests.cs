@@ -348,12 +348,19 @@ public class ComponentTests : GameTest
 		GameManager.Service.Delivery.RequestDelivery(d => { });
 		Until(() => Called("mailTo("), 2);
 		Assert.True(Called("Native.mailTo(support@studio.example, , , " + Localize.Format("MailSubject") + ", "));
-		var ranked = false;
-		GameManager.Service.Ranking.GetRanking(10, r => ranked = true);
-		var created = false;
-		new UserNWController().Create(() => created = true);
-		Until(() => created, 2);
-		Assert.False(ranked);
+		System.Collections.Generic.List<RankingData> ranking = null;
+		GameManager.Service.Ranking.GetRanking(10, r => GameManager.Service.Ranking.GetRanking(30, r2 => ranking = r2));
+		bool loggedIn = false, stranger = false;
+		new UserNWController().Create(() => new UserNWController().Login(() => loggedIn = true));
+		Until(() => ranking != null && loggedIn, 2);
+		Assert.Equal(new[] { 30, 10 }, ranking.Select(r => r.Socre));
+		Assert.Equal(0, ranking[0].FacebookID);
+		var uniqueID = typeof(Native).GetField("UniqueID", BindingFlags.Static | BindingFlags.NonPublic);
+		uniqueID.SetValue(null, Guid.NewGuid().ToString());
+		new UserNWController().Login(() => stranger = true);
+		Host.Run(0.5f);
+		uniqueID.SetValue(null, null);
+		Assert.False(stranger);
 	}
 
 	[Fact]
@@ -369,6 +376,11 @@ public class ComponentTests : GameTest
 		service.Achievement.UnlockAchievement("ach1", 100);
 		Assert.True(Called("GooglePlusNative.unlockAchievement(ach1)"));
 		Assert.False(service.Achievement.IsSignedIn());
+		System.Collections.Generic.List<Achievement> achievements = null;
+		service.Achievement.LoadAchievements(list => achievements = list);
+		Assert.True(Called("GooglePlusNative.loadAchievements()"));
+		Host.FindActive("GooglePlusReceiver").SendMessage("OnAchievementsLoaded", "[{\"ID\":\"ach1\",\"State\":1}]");
+		Assert.Equal("ach1", achievements.Single().ID);
 		Assert.False(service.GameCenter.IsGameCenterAvailable);
 		Assert.Equal("Android is not support GameCenter", service.GameCenter.LocalPlayerId());
 		TwitterService.PostToWall("a b");

@@ -64,6 +64,8 @@ public class JobTests : GameTest
 		Assert.Equal(2, Saved("CurrentStage"));
 		Until(() => Elevator.Result.Status == PanelStatus.Showed, 2);
 		Assert.True(Played("se_completed"));
+		Click("MoreGameButton");
+		Assert.Equal("https://play.google.com/store/apps/developer?id=ExampleDeveloper", Host.OpenedUrls.Last());
 		Until(() => Stage.CurrentFloor.StageIndex == 2 && Game.Status == GameStatus.Playing, 15);
 		Assert.Equal("B " + (MasterDatas.Stages.Count - 2) + " F", Stage.FloorLabel.text);
 		Assert.Equal(2000f, Elevator.transform.localPosition.y, 1);
