@@ -25,19 +25,7 @@ namespace UnityEngine
 		// Messages: a method found by name in the class or its bases, public or not.
 		internal static MethodInfo Pick(Type type, string name, object arg, bool hasArg)
 		{
-			Dictionary<string, MethodInfo[]> byName;
-			if (!methods.TryGetValue(type, out byName))
-				methods[type] = byName = new Dictionary<string, MethodInfo[]>();
-			MethodInfo[] found;
-			if (!byName.TryGetValue(name, out found))
-			{
-				var list = new List<MethodInfo>();
-				for (var t = type; t != null; t = t.BaseType)
-					foreach (var m in t.GetMethods(All))
-						if (m.Name == name && !m.IsGenericMethodDefinition)
-							list.Add(m);
-				byName[name] = found = list.ToArray();
-			}
+			var found = Named(type, name);
 			if (hasArg)
 				foreach (var m in found)
 				{
@@ -51,11 +39,34 @@ namespace UnityEngine
 			return null;
 		}
 
+		static MethodInfo[] Named(Type type, string name)
+		{
+			Dictionary<string, MethodInfo[]> byName;
+			if (!methods.TryGetValue(type, out byName))
+				methods[type] = byName = new Dictionary<string, MethodInfo[]>();
+			MethodInfo[] found;
+			if (!byName.TryGetValue(name, out found))
+			{
+				var list = new List<MethodInfo>();
+				for (var t = type; t != null; t = t.BaseType)
+					foreach (var m in t.GetMethods(All))
+						if (m.Name == name && !m.IsGenericMethodDefinition)
+							list.Add(m);
+				byName[name] = found = list.ToArray();
+			}
+			return found;
+		}
+
 		internal static object Invoke(MethodInfo m, object target, object arg)
+		{
+			return InvokeWith(m, target, m.GetParameters().Length == 0 ? null : new[] { arg });
+		}
+
+		static object InvokeWith(MethodInfo m, object target, object[] args)
 		{
 			try
 			{
-				return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+				return m.Invoke(target, args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -92,23 +103,17 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		// Image effects: OnRenderImage(source, destination), found as messages are.
-		internal static void RenderImage(MonoBehaviour b, RenderTexture source, RenderTexture destination)
+		// Image effects: OnRenderImage(source, destination), found as messages are, on a behaviour beside an enabled camera.
+		internal static void RenderImage(MonoBehaviour b)
 		{
-			for (var t = b.GetType(); t != null; t = t.BaseType)
+			foreach (var m in Named(b.GetType(), "OnRenderImage"))
 			{
-				var m = t.GetMethod("OnRenderImage", All, null, new[] { typeof(RenderTexture), typeof(RenderTexture) }, null);
-				if (m == null)
-					continue;
-				try
+				var camera = b.GetComponent<Camera>();
+				if (m.GetParameters().Length == 2 && camera != null && camera.enabled)
 				{
-					m.Invoke(b, new object[] { source, destination });
+					InvokeWith(m, b, new object[] { new RenderTexture(Screen.width, Screen.height, 0), new RenderTexture(Screen.width, Screen.height, 0) });
+					return;
 				}
-				catch (TargetInvocationException e)
-				{
-					Debug.LogException(e.InnerException);
-				}
-				return;
 			}
 		}
 

@@ -70,11 +70,8 @@ namespace UnityEngine
 				if (b.started && Live(b))
 					Engine.Call(b, "LateUpdate");
 			foreach (var b in all)
-			{
-				var camera = b.GetComponent<Camera>();
-				if (b.started && Live(b) && camera != null && camera.enabled)
-					Engine.RenderImage(b, new RenderTexture(Screen.width, Screen.height, 0), new RenderTexture(Screen.width, Screen.height, 0));
-			}
+				if (b.started && Live(b))
+					Engine.RenderImage(b);
 			Engine.RunCoroutines(false);
 			Engine.RunCoroutines(true);
 			Input.down = Input.up = false;
