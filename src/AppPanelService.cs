@@ -1,4 +1,3 @@
-using LitJson;
 using System;
 
 public class AppPanelService
@@ -18,11 +17,6 @@ public class AppPanelService
     /// </summary>
     public void RequestApps( Action<Element> callback )
     {
-        PostData postData = new PostData();
-        postData.Service = Service;
-        NetworkServer.Post( ServiceManager.Server, postData, text => {
-            foreach ( Element element in JsonMapper.ToObject<Element[]>( text ) )
-                callback( element );
-        } );
+        NetworkServer.RequestEach( Service, callback );
     }
 }

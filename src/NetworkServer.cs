@@ -14,6 +14,19 @@ public static class NetworkServer
     }
 
     /// <summary>
+    /// Asks the game's server for a service's list and calls callback once for each entry of the answer.
+    /// </summary>
+    public static void RequestEach<TElement>( string service, Action<TElement> callback )
+    {
+        PostData postData = new PostData();
+        postData.Service = service;
+        Post( ServiceManager.Server, postData, text => {
+            foreach ( TElement element in JsonMapper.ToObject<TElement[]>( text ) )
+                callback( element );
+        } );
+    }
+
+    /// <summary>
     /// Posts data as the game's services do; an answer starting with "*" calls nothing back.
     /// </summary>
     public static Coroutine Post( string url, object data, Action<string> onAnswer )
