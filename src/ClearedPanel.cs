@@ -56,13 +56,11 @@ public class ClearedPanel : Panel
 
 	public void Post()
 	{
-		// Post shows the raw server count without baseCount, so the number shown can drop after
-		// posting.
 		Singleton<NumberService>.Instance.PostCleared();
 
 		Singleton<NumberService>.Instance.RequestClearedCount(response => {
 
-			this.ClearedCount.text = response.CleardCount.ToString().PadLeft(7, '0');
+			this.ClearedCount.text = (baseCount + response.CleardCount).ToString().PadLeft(7, '0');
 		});
 	}
 }

@@ -73,19 +73,18 @@ public class ControllerPanel : StartupPanel
     }
 
     /// <summary>
-    /// Each hint costs 5 coins, and they are spent and saved before the IsHinted check, so pressing
-    /// on a digit that is already revealed still charges.
+    /// Each hint costs 5 coins, spent and saved only for a digit that is not yet revealed.
     /// </summary>
     public void Number(Button button)
     {
         if (PlayerDatas.Instance.Coin >= 5)
         {
-            PlayerDatas.Instance.Coin -= 5;
-            PlayerDatas.Instance.Save(true);
-
             var number = button.Tag.GetComponent<Number>();
             if (!number.IsHinted)
             {
+                PlayerDatas.Instance.Coin -= 5;
+                PlayerDatas.Instance.Save(true);
+
                 var password = GetPassword();
                 // Takes the character at the digit's position, so the answer must have at least
                 // Index+1 characters, all decimal digits.

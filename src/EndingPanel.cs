@@ -42,6 +42,8 @@ public class EndingPanel : EventPanel {
         this.gameObject.SetActive (true);
         this.CurrentStep = 0;
         this.CurrentIndex = 0;
+        // Taps are ignored until the first ending text has been typed out.
+        this.IsWriting = true;
         this.Review.SetActive (false);
         this.Writer.SetText (string.Empty);
         MeshColorAnimator.SetMeshColor (this.Background2.GetComponent<MeshFilter> (), new Color (1, 1, 1, 0));

@@ -312,9 +312,8 @@ public class MapController : Singleton<MapController>
         x = position.x + m_Reverb_X;
         y = Camera.transform.localPosition.y + m_Reverb_Y;
 
-        // The camera moves only when both axes are nonzero, so a purely horizontal or vertical
-        // glide is skipped.
-        if (m_Reverb_X != 0f && m_Reverb_Y != 0f)
+        // The camera moves while either axis still glides.
+        if (m_Reverb_X != 0f || m_Reverb_Y != 0f)
             MoveCamera(x, y);
 
         // The glide decays geometrically. At 0.9, about 0.35 of the speed remains after 10 frames.

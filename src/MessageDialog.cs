@@ -27,9 +27,9 @@ public class MessageDialog : Panel
             dialog.Yes.SetActive(false);
             dialog.No.SetActive(false);
         } else {
-            // In Yes/No mode, only OK is hidden. The Yes and No buttons keep whatever active state
-            // the prefab or an earlier call left them in.
             dialog.OK.SetActive(false);
+            dialog.Yes.SetActive(true);
+            dialog.No.SetActive(true);
         }
 
         dialog.Message.text = message;
@@ -49,6 +49,8 @@ public class MessageDialog : Panel
             this.No.SetActive(false);
         } else {
             this.OK.SetActive(false);
+            this.Yes.SetActive(true);
+            this.No.SetActive(true);
         }
 
         this.Message.text = message;

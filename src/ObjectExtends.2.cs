@@ -83,7 +83,7 @@ public static partial class ObjectExtends
 		MeshColorAnimator animator = me.transform.gameObject.AddComponent<MeshColorAnimator>();
 
 		animator.Sprite = me;
-        animator.FromColor = new Color(1, 1, 1, 1);
+        animator.FromColor = me.mesh.colors.Length > 0 ? me.mesh.colors[0] : new Color(1, 1, 1, 1);
 		animator.ToColor = toColor;
 		animator.time = time;
 	}
@@ -125,7 +125,7 @@ public static partial class ObjectExtends
 		MaterialColorAnimator animator = me.transform.gameObject.AddComponent<MaterialColorAnimator>();
 
 		animator.Sprite = me;
-		animator.FromColor = new Color(1, 1, 1, 1);
+		animator.FromColor = me.material.color;
 		animator.ToColor = toColor;
 		animator.time = time;
 	}

@@ -107,9 +107,7 @@ public class Panel : PanelBase
                     args["delay"] = backParams.MoveDelay;
                     args["easeType"] = backParams.MoveEaseType;
                     args["ignoretimescale"] = backParams.MoveIgnoreTimeScale;
-                    // MoveFrom here reads the target position from the args, so the background
-                    // animates from MoveTo back to the MoveFrom already set on the transform.
-                    iTween.MoveFrom(Background.gameObject, args);
+                    iTween.MoveTo(Background.gameObject, args);
                 }
 
                 if (backParams.EnableScale)
@@ -127,12 +125,11 @@ public class Panel : PanelBase
 
             if (foreParams != null)
             {
-                // Times are filled even for disabled tweens, so a disabled entry with the longest
-                // time can take the completion callback, and then no callback is attached.
-                times[0] = foreParams.ColorTime + foreParams.ColorDelay;
-                times[1] = foreParams.MoveTime + foreParams.MoveDelay;
-                times[2] = foreParams.ScaleTime + foreParams.ScaleDelay;
-                times[3] = foreParams.RotationTime + foreParams.RotationDelay;
+                // Disabled tweens get -1, so the callback always goes on an enabled one.
+                times[0] = foreParams.EnableColor ? foreParams.ColorTime + foreParams.ColorDelay : -1;
+                times[1] = foreParams.EnableMove ? foreParams.MoveTime + foreParams.MoveDelay : -1;
+                times[2] = foreParams.EnableScale ? foreParams.ScaleTime + foreParams.ScaleDelay : -1;
+                times[3] = foreParams.EnableRotation ? foreParams.RotationTime + foreParams.RotationDelay : -1;
 
                 // Only the max index is used: the callback goes on the tween that ends last, so
                 // Showed is set after every foreground tween ends. With colour 0.3+0.2=0.5 and
@@ -250,25 +247,23 @@ public class Panel : PanelBase
         else
         {
             // Slots 0 to 3 are background colour, move, scale and rotation; 4 to 7 are the same
-            // for the foreground. Entries of a missing side stay 0.
-            var times = new float[8];
+            // for the foreground. Tweens that are not played (a missing side, disabled ones and the
+            // background rotation) stay -1, so they never carry the callback.
+            var times = new[] { -1f, -1f, -1f, -1f, -1f, -1f, -1f, -1f };
 
             if (backParams != null)
             {
-                times[0] = backParams.ColorDelay + backParams.ColorTime;
-                times[1] = backParams.MoveDelay + backParams.MoveTime;
-                times[2] = backParams.ScaleDelay + backParams.ScaleTime;
-                // Background rotation is timed but never played, so if slot 3 is the longest no
-                // tween carries the callback.
-                times[3] = backParams.RotationDelay + backParams.RotationTime;
+                times[0] = backParams.EnableColor ? backParams.ColorDelay + backParams.ColorTime : -1;
+                times[1] = backParams.EnableMove ? backParams.MoveDelay + backParams.MoveTime : -1;
+                times[2] = backParams.EnableScale ? backParams.ScaleDelay + backParams.ScaleTime : -1;
             }
 
             if (foreParams != null)
             {
-                times[4] = foreParams.ColorDelay + foreParams.ColorTime;
-                times[5] = foreParams.MoveDelay + foreParams.MoveTime;
-                times[6] = foreParams.ScaleDelay + foreParams.ScaleTime;
-                times[7] = foreParams.RotationDelay + foreParams.RotationTime;
+                times[4] = foreParams.EnableColor ? foreParams.ColorDelay + foreParams.ColorTime : -1;
+                times[5] = foreParams.EnableMove ? foreParams.MoveDelay + foreParams.MoveTime : -1;
+                times[6] = foreParams.EnableScale ? foreParams.ScaleDelay + foreParams.ScaleTime : -1;
+                times[7] = foreParams.EnableRotation ? foreParams.RotationDelay + foreParams.RotationTime : -1;
             }
 
             var maxMinIndex = GetMaxMinIndex(times);

@@ -19,6 +19,8 @@ public class SharePanel : Panel {
         base.OnPanelShowing ();
 
         this.base64Image = GameController.Instance.Stage.CurrentFloor.GetScreenShot ();
+        // The screenshot of the previous show is released before a new one is made.
+        if (this.tex != null) Destroy (this.tex);
         this.tex = new Texture2D (1, 1);
         this.tex.LoadImage (Convert.FromBase64String (this.base64Image));
         this.ShareImage.renderer.material.SetTexture ("_MainTex", this.tex);

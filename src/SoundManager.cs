@@ -66,6 +66,8 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	public float mVibeTime;
+
+	private Coroutine mLoopSEStop;
 	
 	/// <summary>
 	/// BGM.
@@ -101,6 +103,7 @@ public class SoundManager : MonoBehaviour {
 		BGMClip = (AudioClip)Resources.Load("GameMusics/2D/" + clipIndex);
 
 		this.BGMPlayer.clip = BGMClip;
+		this.BGMPlayer.loop = loop;
 		this.BGMPlayer.Play();
 
 		if(fade != 0)
@@ -198,12 +201,14 @@ public class SoundManager : MonoBehaviour {
 		this.LoopSEPlayer.clip = this.mSoundList[index].Sound;
 		var _package = this.mSoundList[index];
 		this.LoopSEPlayer.volume = _package.Volume;
+		// A stop still pending from an earlier timed loop sound must not end this one.
+		if(mLoopSEStop != null) StopCoroutine(mLoopSEStop);
 		this.LoopSEPlayer.Play();
 		
 		// Negative time (the -1 default) loops until StopLoopSE is called.
 		if(time > -1)
 		{
-			StartCoroutine(this.StopLoopSE(time));
+			mLoopSEStop = StartCoroutine(this.StopLoopSE(time));
 		}
 	}
 	

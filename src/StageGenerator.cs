@@ -71,12 +71,11 @@ public class StageGenerator : MonoBehaviour
 			return;
 		}
 
-		this.PlayBGM();
-		
-		// The stage is incremented and saved before the coroutine starts, so CurrentStage inside
-		// it already indexes the new stage in MasterDatas.Stages.
+		// The stage is incremented and saved before the music and the coroutine start, so both
+		// already see the new stage.
 		StageController.Instance.CurrentStage = StageController.Instance.CurrentStage + 1;
 		StageController.Instance.Save(true);
+		this.PlayBGM();
 
 		StartCoroutine(GameClearCoroutine());
 	}
@@ -369,7 +368,7 @@ public class StageGenerator : MonoBehaviour
 		GameController.Instance.Status = GameStatus.Playing;
 
 		//show stage 15
-		if (wall.StageIndex == 14)
+		if (wall.StageIndex == 15)
 		{
 			Native.Show15StageBanner();
 		}
@@ -401,7 +400,7 @@ public class StageGenerator : MonoBehaviour
 		GameController.Instance.Status = GameStatus.Playing;
 
 		//show stage 15
-		if (wall.StageIndex == 14)
+		if (wall.StageIndex == 15)
 		{
 			Native.Show15StageBanner();
 		}

@@ -92,7 +92,7 @@ public class Typewriter : MonoBehaviour
 
         if ( SpriteText.text != Text )
         {
-            StartCoroutine( Print( 0 ) );
+            StartCoroutine( "Print", 0f );
         }
         else
         {

@@ -171,6 +171,11 @@ namespace UnityEngine
 			Engine.StopCoroutines(this, methodName);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			routine.done = true;
+		}
+
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutines(this, null);

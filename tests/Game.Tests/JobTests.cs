@@ -118,8 +118,12 @@ public class JobTests : GameTest
 		Title(LastStage);
 		Ride("ContinueButton");
 		var ending = Singleton<GUIGroup>.Instance.Ending;
+		// A tap during the intro neither shows an earlier ending's messages nor skips a step.
+		ending.messages = Pages("LK_ENDING_2");
 		Enter(Answer(LastStage));
-		Until(() => ending.IsWriting, 20);
+		Until(() => Host.FindActive("EndingTap") != null, 10);
+		Click("EndingTap");
+		Until(() => ending.Writer.GetComponent<tk2dTextMesh>().text != "", 20);
 		var shown = new System.Collections.Generic.List<string>();
 		while (ending.CurrentStep < 2)
 		{
@@ -285,7 +289,7 @@ public class JobTests : GameTest
 		Assert.Equal(Tweet(Localize.Format(Strings.LK_SHARE_ENDING, Localize.Format(Strings.LK_GOOGLEPLAY))), Host.OpenedUrls.Last());
 		var count = Server.ClearedCount;
 		Click("PostButton");
-		Until(() => panel.ClearedCount.text == (count + 1).ToString().PadLeft(7, '0'), 2);
+		Until(() => panel.ClearedCount.text == (offset + count + 1).ToString().PadLeft(7, '0'), 2);
 	}
 
 	[Fact]
@@ -367,6 +371,13 @@ public class JobTests : GameTest
 			Assert.True(sound.BGMPlayer.isPlaying);
 			Assert.Equal(stage > 20 ? "bgm_003" : stage > 10 ? "bgm_002" : "bgm_001", sound.BGMPlayer.clip.name);
 		}
+		sound.PlayBGM(Musics.bgm_event, false, 0);
+		Assert.False(sound.BGMPlayer.loop);
+		// A loop sound started before an earlier timed one ends keeps playing past that time.
+		sound.PlayLoopSE(Sounds.se_elevator_move, 0.5f);
+		sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[3].Sound));
+		Host.Run(1);
+		Assert.True(sound.LoopSEPlayer.isPlaying);
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public class RuleTests : GameTest
 	public void PanelShowAndHideCompleteThroughTheLongestTween()
 	{
 		SceneBuilder.Build();
-		Panel panel = null, plain = null;
+		Panel panel = null, plain = null, odd = null;
 		Scene(() =>
 		{
 			panel = Add<Panel>("Animated");
@@ -25,6 +25,16 @@ public class RuleTests : GameTest
 			panel.HideAnimation = new PanelAnimation { Background = new PanelAnimationParameters {
 				EnableColor = true, ColorTo = new Color(1, 1, 1, 0), ColorTime = 0.5f } };
 			plain = Add<Panel>("Plain");
+			// Longer tweens that are disabled or never played must not take the completion.
+			odd = Add<Panel>("Odd");
+			odd.Background = Add<tk2dSprite>("OddBack", odd.transform);
+			odd.Foreground = Add<tk2dSprite>("OddFore", odd.transform);
+			odd.ShowAnimation = new PanelAnimation {
+				Background = new PanelAnimationParameters { EnableMove = true, MoveFrom = new Vector3(0, -50, 0), MoveTo = new Vector3(0, 20, 0), MoveTime = 0.2f },
+				Foreground = new PanelAnimationParameters { EnableColor = true, ColorTime = 0.2f, ScaleTime = 1 } };
+			odd.HideAnimation = new PanelAnimation {
+				Background = new PanelAnimationParameters { EnableColor = true, ColorTime = 0.2f, RotationTime = 1 },
+				Foreground = new PanelAnimationParameters { ScaleTime = 2 } };
 		});
 		panel.Show();
 		Assert.Equal(PanelStatus.Showing, panel.Status);
@@ -49,6 +59,14 @@ public class RuleTests : GameTest
 		Assert.Equal(PanelStatus.Showed, plain.Status);
 		plain.Hide();
 		Assert.False(plain.gameObject.activeSelf);
+		odd.Show();
+		Host.Run(0.3f);
+		Assert.Equal(PanelStatus.Showed, odd.Status);
+		Assert.Equal(new Vector3(0, 20, 0), odd.Background.transform.localPosition);
+		odd.Hide();
+		Host.Run(0.3f);
+		Assert.Equal(PanelStatus.Hided, odd.Status);
+		Assert.False(odd.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -103,7 +121,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void HintChargesEvenARevealedDigitAndWithoutCoinsOnlyAsks()
+	public void HintChargesOnlyAnUnrevealedDigitAndWithoutCoinsOnlyAsks()
 	{
 		Title(1);
 		Stage.CurrentFloor.StageIndex = 1;
@@ -115,11 +133,13 @@ public class RuleTests : GameTest
 		Assert.Equal(Answer(1)[1] - '0', Digits[1].GetNumber());
 		Host.SoundsPlayed.Clear();
 		Elevator.Controller.Number(hint);
-		Assert.Equal(2, PlayerDatas.Instance.Coin);
+		Assert.Equal(7, PlayerDatas.Instance.Coin);
+		Assert.Equal(7, Saved("Coin"));
 		Assert.Equal(Answer(1)[1] - '0', Digits[1].GetNumber());
 		Assert.False(Played("se_hint"));
+		PlayerDatas.Instance.Coin = 2;
 		Elevator.Controller.Number(Digits[0].Hint.GetComponent<Button>());
-		Assert.Equal(2, Saved("Coin"));
+		Assert.Equal(2, PlayerDatas.Instance.Coin);
 		Assert.Equal(0, Digits[0].GetNumber());
 		Click("NoButton");
 		Until(() => !Elevator.MessageBox.gameObject.activeSelf, 1);
@@ -239,6 +259,8 @@ public class RuleTests : GameTest
 		Click("OKButton");
 		Assert.Equal(new[] { DialogButtons.No, DialogButtons.OK }, answers);
 		Until(() => !box.gameObject.activeSelf, 1);
+		box.ShowShared("Sure?", DialogButtons.YesNo);
+		Assert.True(box.Yes.activeSelf && box.No.activeSelf && !box.OK.activeSelf);
 	}
 
 	[Fact]
