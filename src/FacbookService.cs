@@ -92,17 +92,17 @@ public abstract class FacbookService
 
     public void PostAppRequest( string[] uids, string message, object data )
     {
-        this.PostAppRequest( uids, (string) null, message, (object) message, true );
+        this.PostAppRequest( uids, (string) null, message, data, false );
     }
 
     public void PostAppRequest( string[] uids, string message, object data, bool frictionless )
     {
-        this.PostAppRequest( uids, (string) null, message, (object) message, frictionless );
+        this.PostAppRequest( uids, (string) null, message, data, frictionless );
     }
 
     public void PostAppRequest( string[] uids, string title, string message, object data )
     {
-        this.PostAppRequest( uids, title, message, (object) message, true );
+        this.PostAppRequest( uids, title, message, data, false );
     }
 
     public abstract void PostAppRequest( object data );

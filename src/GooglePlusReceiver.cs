@@ -92,7 +92,7 @@ public class GooglePlusReceiver : MonoBehaviour
     {
         if (ReceiveMessage != null)
         {
-            RealTimeMessage message = new RealTimeMessage();
+            RealTimeMessage message = null;
             try
             {
                 message = JsonMapper.ToObject<RealTimeMessage>(param);
@@ -108,14 +108,15 @@ public class GooglePlusReceiver : MonoBehaviour
     {
         if (RealTimeMultiplayStart != null)
         {
+            List<Participant> participants = null;
             try
             {
-                RealTimeMultiplayStart(JsonMapper.ToObject<List<Participant>>(param));
+                participants = JsonMapper.ToObject<List<Participant>>(param);
             }
             catch (Exception e)
             {
-                RealTimeMultiplayStart(null);
             }
+            RealTimeMultiplayStart(participants);
         }
     }
 }

@@ -64,11 +64,11 @@ public sealed class NicoNicoUI : MonoBehaviour
 	{
 		get
 		{
-			// Only the first character after the prefix is parsed, so a two-digit major version
-			// such as 10 reads as 1; -1 is returned when parsing fails.
+			// The major version before the first dot is parsed, so 10.3 reads as 10; 0 is returned
+			// when parsing fails.
 			var version = -1F;
 			var str = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-			float.TryParse(str.Substring(0, 1), out version);
+			float.TryParse(str.Split('.')[0], out version);
 			return version;
 		}
 	}
@@ -99,6 +99,10 @@ public sealed class NicoNicoUI : MonoBehaviour
 		// way for both.
 		sharedInstance.StartedRecording += this.OnStartedPublishing;
 		sharedInstance.StoppedRecording += this.OnStoppedPublishing;
+	}
+	void OnDestroy()
+	{
+		this.UnregisterCallbacks();
 	}
 	/// <summary>
 	/// Unregister Callbacks.

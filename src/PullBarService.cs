@@ -65,7 +65,7 @@ public class PullBarService
 		yield return request;
 		if (request.isDone && callback != null)
 		{
-			if (request.text.StartsWith("*"))
+			if (request.error != null || request.text.StartsWith("*"))
 			{
 				callback(null);
 				yield break;

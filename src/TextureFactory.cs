@@ -58,6 +58,7 @@ public static class TextureFactory
             WWW www = new WWW(url);
             yield return www;
             www.LoadImageIntoTexture((Texture2D)renderer.material.mainTexture);
+            www.Dispose();
         }
     }
 	

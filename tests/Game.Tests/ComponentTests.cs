@@ -375,6 +375,19 @@ public class ComponentTests : GameTest
 		Host.Run(0.5f);
 		uniqueID.SetValue(null, null);
 		Assert.False(stranger);
+		// With no network, the pull bar is told there are no pages.
+		var url = Environment.GetEnvironmentVariable("GAME_SERVER");
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		var pages = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PullBarService.Element>>();
+		try
+		{
+			new PullBarService().RequestApps(p => pages = p);
+			Until(() => pages == null, 1);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER", url);
+		}
 	}
 
 	[Fact]
@@ -384,6 +397,8 @@ public class ComponentTests : GameTest
 		var service = GameManager.Service;
 		service.Facbook.PostToWall("link", "title", "text", "picture");
 		Assert.True(Called("FacebookNative.postToWall(link, title, text, picture)"));
+		service.Facbook.PostAppRequest(new[] { "u1" }, "title", "text", (object)"data");
+		Assert.EndsWith("postAppRequest(u1, title, text, data, False)", Host.PluginCalls.Last());
 		FacebookOperationResult result = null;
 		service.Facbook.GetMe((me, r) => result = r);
 		Assert.False(result.Success);

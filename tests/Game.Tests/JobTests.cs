@@ -399,5 +399,10 @@ public class JobTests : GameTest
 		Click("NicoStopButton");
 		Assert.Null(Host.FindActive("NicoStopButton"));
 		Assert.NotNull(Host.FindActive("NicoStartButton"));
+		var ui = Host.FindActive("NicoNicoUI").GetComponent<NicoNicoUI>();
+		UnityEngine.Object.Destroy(ui.gameObject);
+		Host.Step();
+		var stopped = (Delegate)typeof(NicoNico).GetField("StoppedPublishing", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(nico);
+		Assert.DoesNotContain(ui, stopped == null ? new object[0] : stopped.GetInvocationList().Select(d => d.Target));
 	}
 }
