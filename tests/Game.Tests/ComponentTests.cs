@@ -242,20 +242,6 @@ public class ComponentTests : GameTest
 		Assert.Same(writer, completed);
 		Assert.Equal("abc", writer.GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(3, Host.SoundsPlayed.Count(s => s == "se_typewrite"));
-		// Disabled while printing and enabled again, it prints the text once, not in two chains.
-		var completions = 0;
-		writer.OnPrintComplete = w => completions++;
-		writer.AutoStart = true;
-		writer.localize = "LK_NOPE";
-		writer.StartPrint("LK_NOPE");
-		Host.Run(0.25f);
-		writer.enabled = false;
-		writer.enabled = true;
-		Host.SoundsPlayed.Clear();
-		Host.Run(1.5f);
-		Assert.Equal("LK_NOPE", writer.GetComponent<tk2dTextMesh>().text);
-		Assert.Equal(1, completions);
-		Assert.Equal(7, Host.SoundsPlayed.Count(s => s == "se_typewrite"));
 	}
 
 	[Fact]

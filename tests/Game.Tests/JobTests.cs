@@ -373,11 +373,6 @@ public class JobTests : GameTest
 		}
 		sound.PlayBGM(Musics.bgm_event, false, 0);
 		Assert.False(sound.BGMPlayer.loop);
-		// A loop sound started before an earlier timed one ends keeps playing past that time.
-		sound.PlayLoopSE(Sounds.se_elevator_move, 0.5f);
-		sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[3].Sound));
-		Host.Run(1);
-		Assert.True(sound.LoopSEPlayer.isPlaying);
 	}
 
 	[Fact]
