@@ -16,7 +16,7 @@ public class DeliveryService
 
     public string CreateMailBody( string uid )
     {
-        string str = Localize.TryFormat( this.MailBody, new object[]{ (object) uid } );
+        string str = Localize.TryFormat( this.MailBody, uid );
         if ( str == null )
             return uid;
         else
@@ -25,7 +25,7 @@ public class DeliveryService
 
     public string CreateMailSubject()
     {
-        string str = Localize.TryFormat( this.MailSubject, new object[0] );
+        string str = Localize.TryFormat( this.MailSubject );
         if ( str == null )
             return "Contact";
         else
@@ -43,12 +43,12 @@ public class DeliveryService
         DeliveryPostData deliveryPostData = new DeliveryPostData();
         www_form.AddField( "data", JsonMapper.ToJson( deliveryPostData ).Encrypt() );
         WWW www = new WWW( "http://backend.example", www_form );
-        yield return ( WWW ) www;
+        yield return www;
         if ( www.isDone && callback != null )
         {
             if ( www.text.StartsWith( "*" ) )
             {
-                callback( ( Deliveryman ) null );
+                callback( null );
             }
             else
             {

@@ -46,12 +46,12 @@ public abstract class FacbookService
 
     public void GetAppRequests( Action<List<FacebookAppRequestData>, FacebookOperationResult> callback )
     {
-        this.GetAppRequests( (string) null, callback );
+        this.GetAppRequests( null, callback );
     }
 
     public void GetAppRequests( string id, Action<List<FacebookAppRequestData>, FacebookOperationResult> callback )
     {
-        this.GetAppRequests( id, (string) null, callback );
+        this.GetAppRequests( id, null, callback );
     }
 
     public abstract void GetAppRequests( string id, string sender_uid, Action<List<FacebookAppRequestData>, FacebookOperationResult> callback );
@@ -67,37 +67,37 @@ public abstract class FacbookService
 
     public void PostAppRequest( string title, string message )
     {
-        this.PostAppRequest( (string[]) null, title, message, (object) null, false );
+        this.PostAppRequest( null, title, message, null, false );
     }
 
     public void PostAppRequest( string[] uids, string title, string message )
     {
-        this.PostAppRequest( uids, title, message, (object) null );
+        this.PostAppRequest( uids, title, message, null );
     }
 
     public void PostAppRequest( string[] uids, string title, string message, bool frictionless )
     {
-        this.PostAppRequest( uids, title, message, (object) null, frictionless );
+        this.PostAppRequest( uids, title, message, null, frictionless );
     }
 
     public void PostAppRequest( string[] uids, string message )
     {
-        this.PostAppRequest( uids, (string) null, message, (object) null );
+        this.PostAppRequest( uids, null, message, null );
     }
 
     public void PostAppRequest( string[] uids, string message, bool frictionless )
     {
-        this.PostAppRequest( uids, (string) null, message, (object) null, frictionless );
+        this.PostAppRequest( uids, null, message, null, frictionless );
     }
 
     public void PostAppRequest( string[] uids, string message, object data )
     {
-        this.PostAppRequest( uids, (string) null, message, data, false );
+        this.PostAppRequest( uids, null, message, data, false );
     }
 
     public void PostAppRequest( string[] uids, string message, object data, bool frictionless )
     {
-        this.PostAppRequest( uids, (string) null, message, data, frictionless );
+        this.PostAppRequest( uids, null, message, data, frictionless );
     }
 
     public void PostAppRequest( string[] uids, string title, string message, object data )
@@ -113,7 +113,7 @@ public abstract class FacbookService
 
     public void Login( Action<bool> callback )
     {
-        this.Login( (string[]) null, callback );
+        this.Login( null, callback );
     }
 
     public abstract void Login( string[] permissions, Action<bool> callback );
@@ -128,10 +128,10 @@ public abstract class FacbookService
 
     protected string FormatIDs( string[] uids )
     {
-        string local = string.Empty;
+        string ids = string.Empty;
         if ( uids != null && uids.Length > 0 )
-            local = string.Join( ",", uids );
-        Debug.Log( ( object ) local );
-        return local;
+            ids = string.Join( ",", uids );
+        Debug.Log( ids );
+        return ids;
     }
 }

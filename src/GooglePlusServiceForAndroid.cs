@@ -38,7 +38,7 @@ public class GooglePlusServiceForAndroid : GooglePlusService
 
 		public override bool IsSignedIn ()
 		{
-				return (bool)native.CallStatic <bool> ("isSignedIn");
+				return native.CallStatic <bool> ("isSignedIn");
 		}
 
 		//GooglePlusの認証

@@ -168,10 +168,7 @@ public class MapController : Singleton<MapController>
 
                 Vector3 result = new Vector3(beganCameraPos.x + vecAddPos.x, beganCameraPos.y + vecAddPos.y, beganCameraPos.z);
 
-                float x = result.x;
-                float y = result.y;
-
-                MoveCamera(x, y);
+                MoveCamera(result.x, result.y);
                 break;
 
             //ピンチ終了
@@ -204,8 +201,7 @@ public class MapController : Singleton<MapController>
         // edge and "height" holds the bottom edge, both world coordinates. GetVaildPosition
         // compares them as edges. Example: size 400, aspect 1.5 at (0,0) gives (-600, 400, 600,
         // -400).
-        var valRect = new Rect(from_xy.x, from_xy.y, to_xy.x, to_xy.y);
-        return valRect;
+        return new Rect(from_xy.x, from_xy.y, to_xy.x, to_xy.y);
     }
 
     void PinchOverLimitCheck()

@@ -118,14 +118,12 @@ public static partial class ObjectExtends
     public static string Color(this string text, Color color)
     {
         Color32 color32 = (Color32)color;
-        string result = string.Format("<color=#{0}{1}{2}{3}>{4}</color>", color32.r.ToString("X2"), color32.g.ToString("X2"), color32.b.ToString("X2"), color32.a.ToString("X2"), text);
-        return result;
+        return string.Format("<color=#{0}{1}{2}{3}>{4}</color>", color32.r.ToString("X2"), color32.g.ToString("X2"), color32.b.ToString("X2"), color32.a.ToString("X2"), text);
     }
 
     public static string Color(this string text, string rrggbbaa)
     {
-        string result = string.Format("<color={0}>{1}</color>", rrggbbaa, text);
-        return result;
+        return string.Format("<color={0}>{1}</color>", rrggbbaa, text);
     }
     #endregion
 

@@ -22,7 +22,7 @@ public class RankingService
         RankingPostData rankingPostData = new RankingPostData( score );
         www_param.AddField( "data", JsonMapper.ToJson( rankingPostData ).Encrypt() );
         WWW www = new WWW( "http://backend.example", www_param );
-        yield return ( WWW ) www;
+        yield return www;
         if ( www.isDone && callback != null )
         {
             try

@@ -22,8 +22,7 @@ public class UserNWController
 
         NetworkServer.Request<UserNWModel, UserNWModel>(Interfaces.create, request, (result) =>
         {
-            var code = result.ResultCode;
-            if (code != NWResultCodes.success)
+            if (result.ResultCode != NWResultCodes.success)
             {
                 return;
             }
