@@ -14,7 +14,7 @@ public class ProgressBar: MonoBehaviour
         set
         {
             // The lower bound of 1 keeps current/total from dividing by zero.
-            total = Mathf.Clamp(value, 1, 2147483647);
+            total = Mathf.Clamp(value, 1, int.MaxValue);
         }
     }
 

@@ -46,6 +46,6 @@ public class PurchaseHistoryPostData : PostData{
         this.PurchaseDate = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");        
         this.Model = Native.GetModel();
         this.Manufacturer = Native.GetManufacturer();
-        this.Service = "purchase_history";
+        this.Service = Services.PurchaseHistory;
     }
 }

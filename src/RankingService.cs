@@ -53,6 +53,6 @@ public class RankingPostData : PostData
     public RankingPostData( int score )
     {
         this.Score = score;
-        this.Service = "ranking";
+        this.Service = Services.Ranking;
     }
 }
