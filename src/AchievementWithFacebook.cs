@@ -13,7 +13,7 @@ public class AchievementWithFacebook : AchievementService
 
     public override bool IsSignedIn()
     {
-        return GameManager.Service.Facbook.IsVaildSession();
+        return GameManager.Service.Facbook.IsValidSession();
     }
 
     public override void SignIn( Action<bool> callback )

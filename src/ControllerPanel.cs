@@ -46,7 +46,7 @@ public class ControllerPanel : StartupPanel
         }
         else
         {
-            GameController.Instance.Stage.CurrentFloor.ShowWaringLight();
+            GameController.Instance.Stage.CurrentFloor.ShowWarningLight();
         }
     }
 
@@ -113,7 +113,7 @@ public class ControllerPanel : StartupPanel
     /// <summary>
     /// Adds seed to the digit. Any wrap or clamping is up to Number.SetNumber.
     /// </summary>
-    public override void NmuberChange(Number number, int seed)
+    public override void NumberChange(Number number, int seed)
     {
         if (GameController.Instance.Status != GameStatus.Playing)
         {

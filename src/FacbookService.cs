@@ -10,7 +10,7 @@ public abstract class FacbookService
     {
     }
 
-    public abstract void Initization();
+    public abstract void Initialize();
 
     public abstract void GetMe( Action<FacebookUserData, FacebookOperationResult> callback );
 
@@ -124,7 +124,7 @@ public abstract class FacbookService
 
     public abstract string GetAccessToken();
 
-    public abstract bool IsVaildSession();
+    public abstract bool IsValidSession();
 
     protected string FormatIDs( string[] uids )
     {

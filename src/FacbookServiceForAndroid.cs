@@ -10,7 +10,7 @@ public class FacbookServiceForAndroid : FacbookService
 {
 	static AndroidJavaClass native;
 
-	public override void Initization ()
+	public override void Initialize ()
 	{
 		native = new AndroidJavaClass ("jp.tortatra.services.social.facebook.FacebookNative");
 	}
@@ -141,7 +141,7 @@ public class FacbookServiceForAndroid : FacbookService
 		return native.CallStatic<string> ("getAccessToken");
 	}
 
-	public override bool IsVaildSession ()
+	public override bool IsValidSession ()
 	{
 		return native.CallStatic<bool> ("isVaildSession");
 	}

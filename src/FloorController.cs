@@ -62,17 +62,17 @@ public class FloorController : MonoBehaviour
         }
     }
 
-    public void ShowWaringLight()
+    public void ShowWarningLight()
     {
         GameManager.Sound.PlaySE(Sounds.se_miss);
-        StartCoroutine(WaringLight());
+        StartCoroutine(WarningLight());
     }
 
     /// <summary>
     /// Tweens the four lights from red back to LightColor over one second. The 0.1 s wait does not
     /// hold the caller, because the tween runs on its own.
     /// </summary>
-    public IEnumerator WaringLight()
+    public IEnumerator WarningLight()
     {
         iTween.ValueTo(gameObject, iTween.Hash(
             "from", Color.red,
@@ -105,8 +105,8 @@ public class FloorController : MonoBehaviour
 
         StageIndex = StageController.Instance.CurrentStage;
 
-        // Clear is an extension on Transform that is not shown here; it runs before the rebuild so
-        // walls do not stack two stages' content.
+        // Clear (ObjectExtends) destroys the old content before the rebuild, so walls do not stack
+        // two stages' content.
         foreach (var wall in Walls)
         {
             wall.ObjectParent.Clear();

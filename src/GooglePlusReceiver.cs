@@ -6,8 +6,8 @@ using System;
 public class GooglePlusReceiver : MonoBehaviour
 {
     static Action<List<Achievement>> LoadAchievementsCallback;
-    static Action<bool> LoginCalback;
-    static Action<bool> mUnLockAchievementCalback;
+    static Action<bool> LoginCallback;
+    static Action<bool> mUnLockAchievementCallback;
 
     static Action<bool> SubmitScore;
     static Action<RealTimeMessage> ReceiveMessage;
@@ -17,39 +17,39 @@ public class GooglePlusReceiver : MonoBehaviour
         LoadAchievementsCallback = callback;
     }
 
-    public static void RegistLoginCalback(Action<bool> callback){
-        LoginCalback = callback;
+    public static void RegistLoginCallback(Action<bool> callback){
+        LoginCallback = callback;
     }
 
-    public static void RegistUnLockAchievementCalback(Action<bool> callback) {
-        mUnLockAchievementCalback = callback;
+    public static void RegistUnLockAchievementCallback(Action<bool> callback) {
+        mUnLockAchievementCallback = callback;
     }
 
-    public static void RegistSubmitScoreCalback(Action<bool> callback) {
+    public static void RegistSubmitScoreCallback(Action<bool> callback) {
         SubmitScore = callback;
     }
 
-    public static void RegistReceiveMessageCalback(Action<RealTimeMessage> callback){
+    public static void RegistReceiveMessageCallback(Action<RealTimeMessage> callback){
         ReceiveMessage = callback;
     }
-    public static void RegistRealTimeMultiplayStartCalback(Action< List<Participant> > callback){
+    public static void RegistRealTimeMultiplayStartCallback(Action< List<Participant> > callback){
         RealTimeMultiplayStart = callback;
     }
     
 
     public void OnSignInFailed()
     {
-        if (LoginCalback != null)
+        if (LoginCallback != null)
         {
-            LoginCalback(false);
+            LoginCallback(false);
         }
     }
 
     public void OnSignInSucceeded()
     {
-        if (LoginCalback != null)
+        if (LoginCallback != null)
         {
-            LoginCalback(true);
+            LoginCallback(true);
         }
     }
 
@@ -74,17 +74,17 @@ public class GooglePlusReceiver : MonoBehaviour
 
     void OnUnlockAchievementCompleted(string param)
     {
-        if (mUnLockAchievementCalback != null)
+        if (mUnLockAchievementCallback != null)
         {
-            mUnLockAchievementCalback(true);
+            mUnLockAchievementCallback(true);
         }
     }
 
     void OnUnlockAchievementFailed(string param)
     {
-        if (mUnLockAchievementCalback != null)
+        if (mUnLockAchievementCallback != null)
         {
-            mUnLockAchievementCalback(false);
+            mUnLockAchievementCallback(false);
         }
     }
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 [Serializable]
 public abstract class GooglePlusService{
 
-    public abstract void Initization ();
+    public abstract void Initialize ();
 	public abstract bool IsSignedIn();
 
     public abstract void ShowAchievements ();

@@ -9,7 +9,7 @@ public class GooglePlusServiceForAndroid : GooglePlusService
 		//Javaのクラスを取得
 		static AndroidJavaClass native;
 		//Javaのクラスを取得
-		public override void Initization ()
+		public override void Initialize ()
 		{
 				native = new AndroidJavaClass ("jp.tortatra.services.social.google.GooglePlusNative");
 		}
@@ -26,7 +26,7 @@ public class GooglePlusServiceForAndroid : GooglePlusService
 				native.CallStatic ("unlockAchievement", achieve_id);	
 		
 				if (callback != null) {
-						GooglePlusReceiver.RegistUnLockAchievementCalback (callback);
+						GooglePlusReceiver.RegistUnLockAchievementCallback (callback);
 				}
 		}
 
@@ -44,7 +44,7 @@ public class GooglePlusServiceForAndroid : GooglePlusService
 		//GooglePlusの認証
 		public override void SignIn (Action<bool> callback)
 		{
-				GooglePlusReceiver.RegistLoginCalback (callback);
+				GooglePlusReceiver.RegistLoginCallback (callback);
 				native.CallStatic ("signIn");
 		}
 

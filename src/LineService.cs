@@ -12,8 +12,8 @@ public class LineService
 
         if (Native.CheckInstallPackage(packageName))
         {
-            string shearUrl = "line://msg/text/{0}";
-            string url = string.Format(shearUrl, System.Uri.EscapeDataString(message));
+            string shareUrl = "line://msg/text/{0}";
+            string url = string.Format(shareUrl, System.Uri.EscapeDataString(message));
             Application.OpenURL(url);
         }
     }
@@ -23,8 +23,8 @@ public class LineService
         var packageName = "jp.naver.line.android";
         if (Native.CheckInstallPackage(packageName))
         {
-            string shearUrl = "line://msg/text/{0}";
-            string url = string.Format(shearUrl, System.Uri.EscapeDataString(message));
+            string shareUrl = "line://msg/text/{0}";
+            string url = string.Format(shareUrl, System.Uri.EscapeDataString(message));
             Application.OpenURL(url);
         }
     }

@@ -148,14 +148,14 @@ public class MapController : Singleton<MapController>
                 float diff = (backDist - pinchDist) / m_PinchSmooth;
 
                 if (diff != 0f) {
-                    var newOrthograhicSize = Camera.orthographicSize + diff;
+                    var newOrthographicSize = Camera.orthographicSize + diff;
                     // The Lerp moves only halfway toward the new size, which damps each step. The
                     // clamp below then limits the size to PinchTolerance beyond the limits.
                     // PinchOverLimitCheck springs it back once the pinch ends.
-                    Camera.orthographicSize = Mathf.Lerp(Camera.orthographicSize, newOrthograhicSize, 0.5f);
-                    if (newOrthograhicSize >= m_PinchMax + PinchTolerance) {
+                    Camera.orthographicSize = Mathf.Lerp(Camera.orthographicSize, newOrthographicSize, 0.5f);
+                    if (newOrthographicSize >= m_PinchMax + PinchTolerance) {
                         Camera.orthographicSize = m_PinchMax + PinchTolerance;
-                    } else if (newOrthograhicSize <= m_PinchMin - PinchTolerance) {
+                    } else if (newOrthographicSize <= m_PinchMin - PinchTolerance) {
                         Camera.orthographicSize = m_PinchMin - PinchTolerance;
                     }
                     backDist = pinchDist;
@@ -198,7 +198,7 @@ public class MapController : Singleton<MapController>
         var to_xy = new Vector3(width / 2f, -height / 2f, 0f) + targetPosition;
 
         // Unity's Rect constructor takes (x, y, width, height), but here "width" holds the right
-        // edge and "height" holds the bottom edge, both world coordinates. GetVaildPosition
+        // edge and "height" holds the bottom edge, both world coordinates. GetValidPosition
         // compares them as edges. Example: size 400, aspect 1.5 at (0,0) gives (-600, 400, 600,
         // -400).
         return new Rect(from_xy.x, from_xy.y, to_xy.x, to_xy.y);
@@ -208,7 +208,7 @@ public class MapController : Singleton<MapController>
     {
         if (Camera.orthographicSize < m_PinchMin) {
             Camera.orthographicSize = Mathf.Lerp(Camera.orthographicSize, m_PinchMin, 0.2f);
-            // Assigning the property to itself re-runs GetVaildPosition. This is needed because
+            // Assigning the property to itself re-runs GetValidPosition. This is needed because
             // the view size just changed and the view could now stick out past the map.
             PositionOfView = PositionOfView;
         } else if (Camera.orthographicSize > m_PinchMax) {
@@ -322,7 +322,7 @@ public class MapController : Singleton<MapController>
         PositionOfView = new Vector3(x, y, Camera.transform.localPosition.z);
     }
 
-    public Vector3 GetVaildPosition(Vector3 position)
+    public Vector3 GetValidPosition(Vector3 position)
     {
         var vector = position;
 
@@ -367,7 +367,7 @@ public class MapController : Singleton<MapController>
         {
             // Every write is clamped to the map, and z is kept from the camera, so only x and y
             // ever change.
-            value = GetVaildPosition(value);
+            value = GetValidPosition(value);
 
             positionOfView.x = value.x;
             positionOfView.y = value.y;

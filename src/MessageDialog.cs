@@ -64,23 +64,23 @@ public class MessageDialog : Panel
     public void OnButtonClick(Button btn)
     {
         var btnName = btn.name;
-        var isTouch = DialogButtons.None;
+        var touched = DialogButtons.None;
         if (btnName == Yes.name) {
-            isTouch = DialogButtons.Yes;
+            touched = DialogButtons.Yes;
         } else if (btnName == No.name) {
-            isTouch = DialogButtons.No;
+            touched = DialogButtons.No;
         } else if (btnName == OK.name) {
-            isTouch = DialogButtons.OK;
+            touched = DialogButtons.OK;
         } else if (btnName == Background.name) {
-            isTouch = DialogButtons.Panel;
+            touched = DialogButtons.Panel;
         }
 
-        switch (isTouch) {
+        switch (touched) {
             case DialogButtons.Yes:
             case DialogButtons.No:
             case DialogButtons.OK:
                 if (Callback != null) {
-                    Callback(isTouch);
+                    Callback(touched);
                 }
                 this.Hide();
                 break;

@@ -10,7 +10,7 @@ using ICryptoTransform = System.Security.Cryptography.ICryptoTransform;
 
 public static class Native
 {
-    private const string TRIPLEDES_KEY = "CHANGEME";
+    private const string DES_KEY = "CHANGEME";
 
     private static string UniqueID;
 
@@ -167,11 +167,11 @@ public static class Native
     /// <summary>
     // 指定パッケージインストール判定
     /// </summary>
-    /// <param name="pacakg_name"></param>
+    /// <param name="package_name"></param>
     /// <returns></returns>
-    public static bool CheckInstallPackage(string pacakg_name)
+    public static bool CheckInstallPackage(string package_name)
     {
-        return PrivateCheckInstallPackage(pacakg_name);
+        return PrivateCheckInstallPackage(package_name);
     }
 
     /// ネットワーク接続判定
@@ -220,30 +220,30 @@ public static class Native
     #region Private
     private static string PrivateEncrypt(string text)
     {
-        var tdes = new DESCryptoServiceProvider();
+        var des = new DESCryptoServiceProvider();
         
-        tdes.Key = Encoding.UTF8.GetBytes(TRIPLEDES_KEY);
-        tdes.Mode = CipherMode.ECB;
-        tdes.Padding = PaddingMode.PKCS7;
+        des.Key = Encoding.UTF8.GetBytes(DES_KEY);
+        des.Mode = CipherMode.ECB;
+        des.Padding = PaddingMode.PKCS7;
 
-        ICryptoTransform ict = tdes.CreateEncryptor();
-        byte[] result = Encoding.UTF8.GetBytes(text);
+        ICryptoTransform ict = des.CreateEncryptor();
+        byte[] bytes = Encoding.UTF8.GetBytes(text);
 
-        return Convert.ToBase64String(ict.TransformFinalBlock(result, 0, result.Length));
+        return Convert.ToBase64String(ict.TransformFinalBlock(bytes, 0, bytes.Length));
     }
 
     private static string PrivateDecrypt(string text)
     {
-        var tdes = new DESCryptoServiceProvider();
+        var des = new DESCryptoServiceProvider();
         
-        tdes.Key = Encoding.UTF8.GetBytes(TRIPLEDES_KEY);
-        tdes.Mode = CipherMode.ECB;
-        tdes.Padding = PaddingMode.PKCS7;
+        des.Key = Encoding.UTF8.GetBytes(DES_KEY);
+        des.Mode = CipherMode.ECB;
+        des.Padding = PaddingMode.PKCS7;
 
-        ICryptoTransform ict = tdes.CreateDecryptor();
-        byte[] result = Convert.FromBase64String(text);
+        ICryptoTransform ict = des.CreateDecryptor();
+        byte[] bytes = Convert.FromBase64String(text);
 
-        return Encoding.UTF8.GetString(ict.TransformFinalBlock(result, 0, result.Length)).Replace("\0", string.Empty);
+        return Encoding.UTF8.GetString(ict.TransformFinalBlock(bytes, 0, bytes.Length)).Replace("\0", string.Empty);
     }
 
     private static void PrivateShowIndicator()
@@ -344,9 +344,9 @@ public static class Native
         androidNative.CallStatic("mailTo", address, cc, bcc, subject, body);
     }
 
-    private static bool PrivateCheckInstallPackage( string pacakg_name )
+    private static bool PrivateCheckInstallPackage( string package_name )
     {
-        return androidNative.CallStatic<bool>("checkInstallPackage", pacakg_name);
+        return androidNative.CallStatic<bool>("checkInstallPackage", package_name);
     }
 
     private static bool PrivateIsConnectedNetwork()

@@ -141,17 +141,17 @@ public sealed class NicoNicoUI : MonoBehaviour
 		var description = Localize.Format(Strings.LK_NICO_DESC);
 		
 		// Tags come from a comma-separated localized string, one tag per item.
-		var _array = Localize.Format(Strings.LK_NICO_TAGS).Split(',');
-		var _list = new List<String>(_array.Length);
-		for(int i = 0; i < _array.Length; i++)
-		_list.Add(_array[i]);
+		var tagArray = Localize.Format(Strings.LK_NICO_TAGS).Split(',');
+		var tags = new List<String>(tagArray.Length);
+		for(int i = 0; i < tagArray.Length; i++)
+		tags.Add(tagArray[i]);
 		
 		// ニコ生の設定ビューを(番組のタイトルをデフォルト値として)表示
 		sharedInstance.ShowPublishView
 		(
 			title,
 			description,
-			_list
+			tags
 		);
 	}
 	/// <summary>
@@ -166,8 +166,8 @@ public sealed class NicoNicoUI : MonoBehaviour
 	/// </summary>
 	private void OnReadyForPublishing(NicoNicoPublisher publisher)
 	{
-		var camera = new NicoNicoPublisher.VideoCompositionLayout(NicoNicoPublisher.VideoCompositionLayout.Pattern.Overlay, this.backgroundTexture, false, false);
-		publisher.PublishVideoCompositionLayout = camera;
+		var layout = new NicoNicoPublisher.VideoCompositionLayout(NicoNicoPublisher.VideoCompositionLayout.Pattern.Overlay, this.backgroundTexture, false, false);
+		publisher.PublishVideoCompositionLayout = layout;
 		
 		// The camera preview is a 120-pixel square at x 2, placed 200 pixels above the bottom edge
 		// of the screen.

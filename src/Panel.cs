@@ -435,8 +435,8 @@ public class Panel : PanelBase
         {
             // Passing true includes inactive children, so they already have the right alpha when
             // they are turned on.
-            tk2dSprite[] spritesr = Foreground.GetComponentsInChildren<tk2dSprite>(true);
-            foreach (tk2dSprite view in spritesr)
+            tk2dSprite[] sprites = Foreground.GetComponentsInChildren<tk2dSprite>(true);
+            foreach (tk2dSprite view in sprites)
             {
                 view.color = new Color(view.color.r, view.color.g, view.color.b, color.a);
             }
@@ -473,8 +473,8 @@ public class Panel : PanelBase
         // Foreground is set.
         if (HideAnimation.Foreground.ColorRecursively)
         {
-            tk2dSprite[] spritesr = Foreground.GetComponentsInChildren<tk2dSprite>(true);
-            foreach (tk2dSprite view in spritesr)
+            tk2dSprite[] sprites = Foreground.GetComponentsInChildren<tk2dSprite>(true);
+            foreach (tk2dSprite view in sprites)
             {
                 view.color = new Color(view.color.r, view.color.g, view.color.b, color.a);
             }
@@ -515,23 +515,23 @@ public class Panel : PanelBase
     /// Returns { index of largest, index of smallest }; on ties the first index wins, and the array
     /// must not be empty.
     /// </summary>
-    private int[] GetMaxMinIndex(float[] backdelays)
+    private int[] GetMaxMinIndex(float[] times)
     {
         var maxindex = 0;
         var minindex = 0;
-        float max = backdelays[0];
-        float min = backdelays[0];
-        for (var i = 1; i < backdelays.Length; i++)
+        float max = times[0];
+        float min = times[0];
+        for (var i = 1; i < times.Length; i++)
         {
-            if (backdelays[i] > max)
+            if (times[i] > max)
             {
-                max = backdelays[i];
+                max = times[i];
                 maxindex = i;
             }
 
-            if (backdelays[i] < min)
+            if (times[i] < min)
             {
-                min = backdelays[i];
+                min = times[i];
                 minindex = i;
             }
         }

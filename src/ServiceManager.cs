@@ -26,8 +26,8 @@ public class ServiceManager : SaveLoadMonoBehaviour
 		this.GooglePlus = new GooglePlusServiceForAndroid();
 		this.GameCenter = new GameCenterServiceForAndroid();
 		this.Achievement = new AchievementWithGooglePlus();
-		this.Facbook.Initization();
-		this.GooglePlus.Initization();
+		this.Facbook.Initialize();
+		this.GooglePlus.Initialize();
 	}
 
 	void OnApplicationPause1(bool pause)

@@ -173,9 +173,9 @@ public class SoundManager : MonoBehaviour {
 		
 		this.SEPlayer.pitch = pitch;
 		// Throws if the sound was not registered in Awake.
-		var _package = this.mSoundList[index];
-		this.SEPlayer.volume = _package.Volume;
-		this.SEPlayer.PlayOneShot(_package.Sound);
+		var package = this.mSoundList[index];
+		this.SEPlayer.volume = package.Volume;
+		this.SEPlayer.PlayOneShot(package.Sound);
 	}
 	
 	/// <summary>
@@ -199,8 +199,8 @@ public class SoundManager : MonoBehaviour {
 		this.LoopSEPlayer.pitch = 1;
 		this.LoopSEPlayer.loop = true;
 		this.LoopSEPlayer.clip = this.mSoundList[index].Sound;
-		var _package = this.mSoundList[index];
-		this.LoopSEPlayer.volume = _package.Volume;
+		var package = this.mSoundList[index];
+		this.LoopSEPlayer.volume = package.Volume;
 		// A stop still pending from an earlier timed loop sound must not end this one.
 		if(mLoopSEStop != null) StopCoroutine(mLoopSEStop);
 		this.LoopSEPlayer.Play();

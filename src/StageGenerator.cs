@@ -27,12 +27,12 @@ public class StageGenerator : MonoBehaviour
 
 		this.WallParent.Clear();
 
-		var wall = GameManager.Instantiate<FloorController>(FloorPrefab);
-		wall.transform.parent = this.WallParent;
-		wall.transform.localPosition = Vector3.zero;
-		wall._camera = _camera;
+		var floor = GameManager.Instantiate<FloorController>(FloorPrefab);
+		floor.transform.parent = this.WallParent;
+		floor.transform.localPosition = Vector3.zero;
+		floor._camera = _camera;
 	
-		CurrentFloor = wall;
+		CurrentFloor = floor;
 	}
 
 	public void GameStart()
@@ -113,23 +113,23 @@ public class StageGenerator : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 
 		// 다음 스테이지 생성
-		var wall = GameManager.Instantiate<FloorController>(FloorPrefab);
-		wall._camera = _camera;
-		wall.transform.parent = WallParent;
-		wall.CreateStageDatas();
+		var floor = GameManager.Instantiate<FloorController>(FloorPrefab);
+		floor._camera = _camera;
+		floor.transform.parent = WallParent;
+		floor.CreateStageDatas();
 		Elevator.Controller.ClearPassword();
 		// The bottom door stays hidden during the move and is re-enabled only after arrival, so it
 		// does not overlap the current floor's top door.
-		wall.BottomDoor.gameObject.SetActive(false);
+		floor.BottomDoor.gameObject.SetActive(false);
 		// Floors are stacked 1000 units apart by stage index, so stage index 3 sits at local y
 		// 3000.
-		wall.transform.localPosition = Vector3.up * (wall.StageIndex * 1000);
+		floor.transform.localPosition = Vector3.up * (floor.StageIndex * 1000);
 
 		yield return new WaitForSeconds(1f);
 		// A gap under 1500 means the new floor is the next one up. For example, an elevator at
 		// 2000 and a floor at 3000 give 1000, which is true. A larger jump uses the new floor's
 		// own bottom door on arrival instead of the current floor's top door.
-		bool isnext = wall.transform.localPosition.y - Elevator.gameObject.transform.localPosition.y < 1500f;
+		bool isnext = floor.transform.localPosition.y - Elevator.gameObject.transform.localPosition.y < 1500f;
 
 		// 엘리베이터 출발
 		GameManager.Sound.PlaySE(Sounds.se_dooropen);
@@ -144,7 +144,7 @@ public class StageGenerator : MonoBehaviour
 		// 다음 스테이지 도착
 		Elevator.Result.Hide();
 		CurrentFloor.TopDoor.gameObject.SetActive(false);
-		iTween.MoveTo(Elevator.gameObject, iTween.Hash("y", wall.transform.localPosition.y, "islocal", true, "time", 2, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(Elevator.gameObject, iTween.Hash("y", floor.transform.localPosition.y, "islocal", true, "time", 2, "easetype", iTween.EaseType.linear));
 		GameManager.Sound.PlayLoopSE(Sounds.se_elevator_move);
 		// The extra 0.1 s lets the 2 s MoveTo finish before the loop sound stops.
 		yield return new WaitForSeconds(2f + 0.1f);
@@ -157,7 +157,7 @@ public class StageGenerator : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		// The label counts down from the bottom. With 30 stages and stage index 5 it shows "B 25
 		// F".
-		GameController.Instance.Stage.FloorLabel.text = "B " + (MasterDatas.Stages.Count - wall.StageIndex) + " F";
+		GameController.Instance.Stage.FloorLabel.text = "B " + (MasterDatas.Stages.Count - floor.StageIndex) + " F";
 
 		CurrentFloor.TopDoor.gameObject.SetActive(true);
 
@@ -169,12 +169,12 @@ public class StageGenerator : MonoBehaviour
 		}
 		else
 		{
-			wall.BottomDoor.gameObject.SetActive(true);
-			wall.BottomDoor.DefaultOpen();
+			floor.BottomDoor.gameObject.SetActive(true);
+			floor.BottomDoor.DefaultOpen();
 
 			// 엘리베이터 문 열림
 			GameManager.Sound.PlaySE(Sounds.se_dooropen);
-			yield return new WaitForSeconds(wall.BottomDoor.Close());
+			yield return new WaitForSeconds(floor.BottomDoor.Close());
 		}
 
 		// 이벤트
@@ -183,7 +183,7 @@ public class StageGenerator : MonoBehaviour
 			// The old floor is destroyed only after its doors have closed, because CurrentFloor's
 			// doors are used up to this point.
 			Destroy(CurrentFloor.gameObject);
-			CurrentFloor = wall;
+			CurrentFloor = floor;
 
 			// Enum.Parse throws if the Event text is not a Strings name. This branch never sets
 			// Status to Playing.
@@ -191,7 +191,7 @@ public class StageGenerator : MonoBehaviour
 			GameController.Instance.Stage.Elevator.Event.ShowMessage(enumValue);
 
 			if (isnext)
-				wall.BottomDoor.gameObject.SetActive(true);
+				floor.BottomDoor.gameObject.SetActive(true);
 
 		}
 		// 이벤트가 없을 경우
@@ -207,41 +207,41 @@ public class StageGenerator : MonoBehaviour
 			GameController.Instance.Status = GameStatus.Playing;
 
 			//show stage 15
-			if (wall.StageIndex == 15)
+			if (floor.StageIndex == 15)
 			{
 				Native.Show15StageBanner();
 			}
 
 			//load sound of the stage
-			if (!string.IsNullOrEmpty(MasterDatas.Stages[wall.StageIndex].Sound))
-				GameManager.Sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[wall.StageIndex].Sound));
+			if (!string.IsNullOrEmpty(MasterDatas.Stages[floor.StageIndex].Sound))
+				GameManager.Sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[floor.StageIndex].Sound));
 
 			if (isnext)
-				wall.BottomDoor.gameObject.SetActive(true);
+				floor.BottomDoor.gameObject.SetActive(true);
 
 			// CurrentFloor must still point to the old floor until here, since its TopDoor was
 			// closed above.
 			Destroy(CurrentFloor.gameObject);
-			CurrentFloor = wall;
+			CurrentFloor = floor;
 		}
 	}
 	public IEnumerator GameBackToTitle()
 	{
 		// 이전 스테이지 생성
-		var wall = GameManager.Instantiate<FloorController>(FloorPrefab);
-		wall._camera = _camera;
-		wall.transform.parent = WallParent;
+		var floor = GameManager.Instantiate<FloorController>(FloorPrefab);
+		floor._camera = _camera;
+		floor.transform.parent = WallParent;
 		Elevator.Controller.StopHint();
 		Elevator.Controller.ClearPassword();
 		Elevator.Controller.Hide();
 		// The top door of the floor being returned to stays hidden while the elevator moves down
 		// and is restored after arrival.
-		wall.TopDoor.gameObject.SetActive(false);
-		wall.transform.localPosition = Vector3.zero;
+		floor.TopDoor.gameObject.SetActive(false);
+		floor.transform.localPosition = Vector3.zero;
 
 		yield return new WaitForSeconds(1f);
 		// The subtraction is reversed here because the elevator moves down to y 0.
-		bool isnext = Elevator.gameObject.transform.localPosition.y - wall.transform.localPosition.y < 1500f;
+		bool isnext = Elevator.gameObject.transform.localPosition.y - floor.transform.localPosition.y < 1500f;
 
 		// 엘리베이터 출발
 		GameManager.Sound.PlaySE(Sounds.se_dooropen);
@@ -253,7 +253,7 @@ public class StageGenerator : MonoBehaviour
 
 		//전 스테이지 도착
 		CurrentFloor.BottomDoor.gameObject.SetActive(false);
-		iTween.MoveTo(Elevator.gameObject, iTween.Hash("y", wall.transform.localPosition.y, "islocal", true, "time", 2, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(Elevator.gameObject, iTween.Hash("y", floor.transform.localPosition.y, "islocal", true, "time", 2, "easetype", iTween.EaseType.linear));
 		GameManager.Sound.PlayLoopSE(Sounds.se_elevator_move);
 		yield return new WaitForSeconds(2f + 0.1f);
 		GameManager.Sound.StopLoopSE();
@@ -275,51 +275,51 @@ public class StageGenerator : MonoBehaviour
 		}
 		else
 		{
-			wall.TopDoor.gameObject.SetActive(true);
-			wall.TopDoor.DefaultOpen();
+			floor.TopDoor.gameObject.SetActive(true);
+			floor.TopDoor.DefaultOpen();
 
 			GameManager.Sound.PlaySE(Sounds.se_dooropen);
-			yield return new WaitForSeconds(wall.TopDoor.Close());
+			yield return new WaitForSeconds(floor.TopDoor.Close());
 		}
 		GameManager.Sound.PlaySE(Sounds.se_ui);
 
 		Elevator.Startup.Show();
 
 		if (isnext)
-			wall.TopDoor.gameObject.SetActive(true);
+			floor.TopDoor.gameObject.SetActive(true);
 
 		Destroy(CurrentFloor.gameObject);
-		CurrentFloor = wall;
+		CurrentFloor = floor;
 	}
 
 	public IEnumerator GameContinue()
 	{
-		var wall = CurrentFloor;
+		var floor = CurrentFloor;
 
 		// The target position uses the saved stage. For example, stage 4 gives y 4000.
 		var nextpos = Vector3.up * (StageController.Instance.CurrentStage * 1000);
 
 		// When the target is less than 500 units above the current floor, the floor is reused in
 		// place with no ride.
-		if (nextpos.y - wall.transform.localPosition.y < 500f)
+		if (nextpos.y - floor.transform.localPosition.y < 500f)
 		{
 			GameContinueStart();
 			yield break;
 		}
 
-		wall = GameManager.Instantiate<FloorController>(FloorPrefab);
-		wall._camera = _camera;
-		wall.transform.parent = WallParent;
-		wall.CreateStageDatas();
+		floor = GameManager.Instantiate<FloorController>(FloorPrefab);
+		floor._camera = _camera;
+		floor.transform.parent = WallParent;
+		floor.CreateStageDatas();
 		Elevator.Startup.Hide();
 		Elevator.Controller.ClearPassword();
-		wall.BottomDoor.gameObject.SetActive(false);
+		floor.BottomDoor.gameObject.SetActive(false);
 		// The position comes from the StageIndex set by CreateStageDatas, so it must follow that
 		// call.
-		wall.transform.localPosition = Vector3.up * (wall.StageIndex * 1000);
+		floor.transform.localPosition = Vector3.up * (floor.StageIndex * 1000);
 
 		yield return new WaitForSeconds(1f);
-		bool isnext = wall.transform.localPosition.y - Elevator.gameObject.transform.localPosition.y < 1500f;
+		bool isnext = floor.transform.localPosition.y - Elevator.gameObject.transform.localPosition.y < 1500f;
 
 		// 엘리베이터 출발
 		GameManager.Sound.PlaySE(Sounds.se_dooropen);
@@ -331,7 +331,7 @@ public class StageGenerator : MonoBehaviour
 
 		// 다음 스테이지 도착
 		CurrentFloor.TopDoor.gameObject.SetActive(false);
-		iTween.MoveTo(Elevator.gameObject, iTween.Hash("y", wall.transform.localPosition.y, "islocal", true, "time", 2, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(Elevator.gameObject, iTween.Hash("y", floor.transform.localPosition.y, "islocal", true, "time", 2, "easetype", iTween.EaseType.linear));
 		GameManager.Sound.PlayLoopSE(Sounds.se_elevator_move);
 		yield return new WaitForSeconds(2f + 0.1f);
 		GameManager.Sound.StopLoopSE();
@@ -341,7 +341,7 @@ public class StageGenerator : MonoBehaviour
 		iTween.ShakePosition(Elevator.gameObject, iTween.Hash(
 				"y", 30, "islocal", true, "time", 0.5, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(1f);
-		GameController.Instance.Stage.FloorLabel.text = "B " + (MasterDatas.Stages.Count - wall.StageIndex) + " F";
+		GameController.Instance.Stage.FloorLabel.text = "B " + (MasterDatas.Stages.Count - floor.StageIndex) + " F";
 
 		CurrentFloor.TopDoor.gameObject.SetActive(true);
 
@@ -353,11 +353,11 @@ public class StageGenerator : MonoBehaviour
 		}
 		else
 		{
-			wall.BottomDoor.gameObject.SetActive(true);
-			wall.BottomDoor.DefaultOpen();
+			floor.BottomDoor.gameObject.SetActive(true);
+			floor.BottomDoor.DefaultOpen();
 
 			GameManager.Sound.PlaySE(Sounds.se_dooropen);
-			yield return new WaitForSeconds(wall.BottomDoor.Close());
+			yield return new WaitForSeconds(floor.BottomDoor.Close());
 		}
 		GameManager.Sound.PlaySE(Sounds.se_ui);
 
@@ -368,30 +368,30 @@ public class StageGenerator : MonoBehaviour
 		GameController.Instance.Status = GameStatus.Playing;
 
 		//show stage 15
-		if (wall.StageIndex == 15)
+		if (floor.StageIndex == 15)
 		{
 			Native.Show15StageBanner();
 		}
 
 		//load sound of the stage
-		if (!string.IsNullOrEmpty(MasterDatas.Stages[wall.StageIndex].Sound))
-			GameManager.Sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[wall.StageIndex].Sound));
+		if (!string.IsNullOrEmpty(MasterDatas.Stages[floor.StageIndex].Sound))
+			GameManager.Sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[floor.StageIndex].Sound));
 		if (isnext)
-			wall.BottomDoor.gameObject.SetActive(true);
+			floor.BottomDoor.gameObject.SetActive(true);
 		// The old floor is destroyed last, because its top door was used until the arrival.
 		Destroy(CurrentFloor.gameObject);
 
-		CurrentFloor = wall;
+		CurrentFloor = floor;
 	}
 	public void GameContinueStart()
 	{
-		var wall = CurrentFloor;
-		wall._camera = _camera;
-		wall.transform.parent = WallParent;
-		GameController.Instance.Stage.FloorLabel.text = "B " + (MasterDatas.Stages.Count - wall.StageIndex) + " F";
+		var floor = CurrentFloor;
+		floor._camera = _camera;
+		floor.transform.parent = WallParent;
+		GameController.Instance.Stage.FloorLabel.text = "B " + (MasterDatas.Stages.Count - floor.StageIndex) + " F";
 
 		// The reused floor regenerates its stage data before the code panel is shown.
-		wall.CreateStageDatas();
+		floor.CreateStageDatas();
 
 		Elevator.Controller.ClearPassword();
 
@@ -400,14 +400,14 @@ public class StageGenerator : MonoBehaviour
 		GameController.Instance.Status = GameStatus.Playing;
 
 		//show stage 15
-		if (wall.StageIndex == 15)
+		if (floor.StageIndex == 15)
 		{
 			Native.Show15StageBanner();
 		}
 
 		//load sound of the stage
-		if (!string.IsNullOrEmpty(MasterDatas.Stages[wall.StageIndex].Sound))
-			GameManager.Sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[wall.StageIndex].Sound));
+		if (!string.IsNullOrEmpty(MasterDatas.Stages[floor.StageIndex].Sound))
+			GameManager.Sound.PlayLoopSE((Sounds)Enum.Parse(typeof(Sounds), MasterDatas.Stages[floor.StageIndex].Sound));
 	}
 
 	public void ShowEnding()

@@ -127,9 +127,9 @@ public class StartupPanel : Panel {
     /// </summary>
     public void ResetGame () {
         var coin = PlayerDatas.Instance.Coin;  //CoinだけはResetしない
-        var gamecleard = PlayerPrefs.GetInt("GameCleared");
+        var gameCleared = PlayerPrefs.GetInt("GameCleared");
         PlayerPrefs.DeleteAll ();
-        PlayerPrefs.SetInt ("GameCleared", gamecleard);
+        PlayerPrefs.SetInt ("GameCleared", gameCleared);
         PlayerDatas.Instance.Coin = coin;
         PlayerDatas.Instance.Save (true);
         this.gameObject.SetActive (false);
@@ -155,16 +155,16 @@ public class StartupPanel : Panel {
 
         if (UnityAdsButton != null) {
             UnityAdsButton.SetActive (GameController.Instance.Movie == 1);
-            var flag = IsTime ();
-            UntiyAdsX2.SetActive (flag);
-            UntiyAdsX1.SetActive (!flag);
+            var isBonusTime = IsBonusTime ();
+            UntiyAdsX2.SetActive (isBonusTime);
+            UntiyAdsX1.SetActive (!isBonusTime);
         }
     }
 
     /// <summary>
     /// Hours 12-13, 18-19 and 23 give true; Hour never reaches 24, so 23 is the only late hour.
     /// </summary>
-    public bool IsTime () {
+    public bool IsBonusTime () {
         var hour = DateTime.Now.Hour;
         if(hour >= 12 && hour <= 13) {
             return true;
@@ -182,17 +182,17 @@ public class StartupPanel : Panel {
     }
 
     public void Up (Button button) {
-        this.NmuberChange (button.Tag.GetComponent<Number>(), 1);
+        this.NumberChange (button.Tag.GetComponent<Number>(), 1);
     }
 
     public void Down (Button button) {
-        this.NmuberChange (button.Tag.GetComponent<Number>(), -1);
+        this.NumberChange (button.Tag.GetComponent<Number>(), -1);
     }
 
     /// <summary>
     /// Digits change only while playing or initializing.
     /// </summary>
-    public virtual void NmuberChange (Number number, int seed) {
+    public virtual void NumberChange (Number number, int seed) {
         if (GameController.Instance.Status != GameStatus.Playing && GameController.Instance.Status != GameStatus.Initialize)
             return;
 
@@ -200,14 +200,14 @@ public class StartupPanel : Panel {
     }
 
     /// <summary>
-    /// Only a fully watched video pays: 6 coins in the IsTime hours, else the coin3 purchase; then
+    /// Only a fully watched video pays: 6 coins in the IsBonusTime hours, else the coin3 purchase; then
     /// the movie count resets.
     /// </summary>
     public void UnityAds () {
         ShowOptions options = new ShowOptions ();
         options.resultCallback = (result) => {
             if (result == ShowResult.Finished) {
-                if (IsTime ()) {
+                if (IsBonusTime ()) {
                     Singleton<PurchaseManager>.Instance.AddCoin (6); // 倍!!
                 } else {
                     Singleton<PurchaseManager>.Instance.OnPurchaseCompleted (PurchaseItems.coin3);

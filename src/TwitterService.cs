@@ -22,8 +22,8 @@ public class TwitterService {
 		string url = string.Format (tweet_app, System.Uri.EscapeDataString (message));
 		if (Native.CheckInstallPackage(packageName))
 		{
-            using (AndroidJavaClass TC = new AndroidJavaClass("jp.tortatra.services.social.twitter.TwitterNative"))
-                TC.CallStatic("postToWall", message, image);
+            using (AndroidJavaClass native = new AndroidJavaClass("jp.tortatra.services.social.twitter.TwitterNative"))
+                native.CallStatic("postToWall", message, image);
 		}
 		
 	}

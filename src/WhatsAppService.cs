@@ -9,8 +9,8 @@ public class WhatsAppService
 
     public static void PostToWall(string message)
     {
-        using (AndroidJavaClass TC = new AndroidJavaClass("jp.tortatra.util.Native"))
-            TC.CallStatic("sendMessageToWhatApp", Uri.EscapeDataString(message));
+        using (AndroidJavaClass native = new AndroidJavaClass("jp.tortatra.util.Native"))
+            native.CallStatic("sendMessageToWhatApp", Uri.EscapeDataString(message));
     }
     public static bool CheckInstall()
     {

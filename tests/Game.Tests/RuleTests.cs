@@ -288,7 +288,7 @@ public class RuleTests : GameTest
 		PlayerPrefs.SetInt("MovieCount", 1);
 		Title(1);
 		var startup = Elevator.Startup;
-		var bonus = Enumerable.Range(0, 24).Where(h => { AtHour(h); return startup.IsTime(); }).ToArray();
+		var bonus = Enumerable.Range(0, 24).Where(h => { AtHour(h); return startup.IsBonusTime(); }).ToArray();
 		Assert.Equal(new[] { 12, 13, 18, 19, 23 }, bonus);
 		AtHour(12);
 		Host.Step();
